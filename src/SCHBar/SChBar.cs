@@ -1,15 +1,12 @@
 namespace SCHBar {
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Runtime.CompilerServices;
 using Borland.Delphi;
 using Borland.Delphi.System;
-using System.Windows.Forms;
 using Borland.Vcl;
 using Borland.Vcl.SysUtils;
 using Borland.Vcl.Classes;
-using Borland.Vcl.Forms;
 using Borland.Vcl.Graphics;
 using Borland.Vcl.Menus;
 using Borland.Vcl.Controls;

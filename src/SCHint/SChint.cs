@@ -3,7 +3,6 @@ using Borland.Delphi;
 using Borland.Vcl.Classes;
 using Borland.Vcl;
 using Borland.Vcl.Controls;
-using Borland.Vcl.Forms;
 using Borland.Vcl.Graphics;
 using Borland.Vcl.Types;
 

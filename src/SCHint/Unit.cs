@@ -8,7 +8,6 @@ using Borland.Vcl.SysUtils;
 using Borland.Vcl.Classes;
 using Borland.Vcl.Graphics;
 using Borland.Vcl.Controls;
-using Borland.Vcl.Forms;
 using Borland.Vcl.Types;
 using Windows = Borland.Vcl.Windows;
 using SysUtils = Borland.Vcl.SysUtils;

@@ -5,8 +5,6 @@ using Borland.Vcl.SysUtils;
 using Borland.Delphi.System;
 using Borland.Vcl;
 using Borland.Vcl.Controls;
-using Borland.Vcl.ExtCtrls;
-using Borland.Vcl.Forms;
 using Borland.Vcl.Graphics;
 using Borland.Vcl.Types;
 using Borland.Vcl.Windows;

@@ -3,8 +3,6 @@ using Borland.Delphi;
 using Borland.Delphi.System;
 using Borland.Vcl;
 using Borland.Vcl.Types;
-using Borland.Vcl.Forms;
-using Borland.Vcl.Dialogs;
 using Borland.Vcl.Windows;
 using Borland.Vcl.Menus;
 using Borland.Vcl.Graphics;
