@@ -45,6 +45,8 @@ namespace SCHBar
         [ComVisible(false)]
         public partial class TSCHBarClass : SCMain.TSCMain.TSCMainClass
         {
+            public static new TSCHBarClass Instance;
+
             /// <summary>
             /// Links the class reference to TSCHBar and makes TSCMain's class reference its parent,
             /// so class lookups walk from the bar chart up to the shared base.

@@ -14,16 +14,6 @@ using Borland.Vcl.Types;
 using SCMain;
 using SCMisc;
 
-[System.Flags]
-public enum THCOptions { coRotateYLabel = 0x1, coStaggerYLabel = 0x2, coHideGrid = 0x4}
-  // coStaggerYLabel: YLalbel が重ならないようにずらして表示する。
-
-[System.Flags]
-public enum THintOptions { hoSeries = 0x1, hoPoint = 0x2, hoValue = 0x4, hoPercent = 0x8, hoTotal = 0x10, hoPercentTotal = 0x20, hoFocus = 0x40}
-
-public enum TXLabelPos { xlLeft, xlTop, xlMiddle}
-  // x 軸ラベルの表示位置 (グラフに対して左、上、中の順)
-
 public partial class TSCHBar: TSCMain
  {
   // call from SCMain, indicate new number of series is given 
@@ -1285,7 +1275,7 @@ public partial class TSCHBar: TSCMain
     // total
     if ((byte)get_Kind(ASArea.Series) >= (byte)THKind.ckSHBar)
     {
-      if ((FHintOptions & THintOptions.hoTotal) != 0)
+      if ((FHintOptions & THintOptions.hoStackedValue) != 0)
      {
         Sum = 0.0f;
         // The total sums only values with the same sign as the hovered one, from the row's first
@@ -1329,7 +1319,7 @@ public partial class TSCHBar: TSCMain
       
       // percent total
       Text = "";
-      if (((FHintOptions & THintOptions.hoPercentTotal) != 0))
+      if (((FHintOptions & THintOptions.hoStackedPercent) != 0))
      {
         Sum = 0.0f;
         Positive = sdGetPercent(ASArea.Series, ASArea.Point) >= 0.0f;
@@ -1392,6 +1382,227 @@ public partial class TSCHBar: TSCMain
   }
 
   // internal methods
+
+  // calculate rows: a ckHBar series is a row of its own, consecutive series of one stacked kind
+  // share a row. With one point and every series on a row of its own, each series gets its band.
+  protected internal void CalcRow()
+  {
+    FRow = new int[NSeries];
+    FNRow = 0;
+    for (int Series = 1; Series <= NSeries; Series++)
+    {
+      if (Series == 1 || get_Kind(Series) == THKind.ckHBar || get_Kind(Series) != get_Kind(Series - 1))
+      {
+        FRow[FNRow] = Series;
+        FNRow = FNRow + 1;
+      }
+    }
+    F1PointHBar = (NPoint == 1) && (FNRow == NSeries);
+  }
+
+  // draw the bars of a ckHBar row from ZeroPosition to their draw values (cmDraw), find the bar
+  // under APoint on the mask (cmCalcSArea) or outline the bar of ASArea (cmDrawSArea)
+  protected internal Boolean DrawHBar(TCanvas ACanvas, int Row, TCMode Mode, TPoint APoint, ref TSArea ASArea)
+  {
+    Boolean result = false;
+    int Series, Point, FirstPoint, LastPoint, x, x1, x2, y1, y2, oX = 0, oY = 0;
+    TColor fColor = TColor.clBlack;
+    THDirection Dir;
+    Boolean Focus = (Mode == TCMode.cmDrawSArea);
+    Boolean Shade = (Mode == TCMode.cmDraw) && ((FOptions & THCOptions.coBarShade) != 0);
+    if (Focus)
+    {
+      // the focus is drawn on the control's canvas, whose clip regions are in the parent's
+      // coordinates
+      Series = ASArea.Series;
+      Row = GetRow(Series);
+      FirstPoint = ASArea.Point;
+      LastPoint = ASArea.Point;
+      oX = Left;
+      oY = Top;
+    }
+    else
+    {
+      Series = FRow[Row];
+      FirstPoint = 1;
+      LastPoint = NPoint;
+    }
+    if (Mode == TCMode.cmDraw)
+    {
+      fColor = get_ColorValues(Series);
+      ACanvas.Pen.Color = ForeColor;
+    }
+    for (int Index = FirstPoint; Index <= LastPoint; Index++)
+    {
+      // the mask is tested from the top band down, the reverse of the drawing order
+      if (Mode == TCMode.cmCalcSArea)
+        Point = LastPoint + FirstPoint - Index;
+      else
+        Point = Index;
+      x = sdGetDraw(Series, Point, 1);
+      x1 = Math.Min(x, ZeroPosition);
+      x2 = Math.Max(x, ZeroPosition);
+      if (x >= ZeroPosition)
+        Dir = THDirection.dRight;
+      else
+        Dir = THDirection.dLeft;
+      if (F1PointHBar)
+        y2 = GetYPos(Series, Row);
+      else
+        y2 = GetYPos(Point, Row);
+      y1 = y2 - FBWidth;
+      switch (GetBarStyle(Series))
+      {
+        case TBarStyle.bsBar:
+          Unit.HBar(ACanvas, x1, y1, x2, y2, FBDepth, fColor, SCMain.Unit.GetShadowColor(fColor), true, Focus, Chart3D);
+          break;
+        case TBarStyle.bsCylinder:
+          Unit.HCyl(ACanvas, x1, y1, x2, y2, FBDepth, fColor, true, Focus, Shade, Chart3D);
+          break;
+        case TBarStyle.bsPyramid:
+          Unit.HPyr(ACanvas, x1, y1, x2, y2, Dir, x1, x2, FBDepth, oX, oY, fColor, SCMain.Unit.GetShadowColor(fColor), Focus, Chart3D);
+          break;
+        default:
+          Unit.HCone(ACanvas, x1, y1, x2, y2, Dir, x1, x2, FBDepth, oX, oY, fColor, Focus, Shade, Chart3D);
+          break;
+      }
+      if (Mode == TCMode.cmCalcSArea && FMB_IsBlack(APoint.X, APoint.Y))
+      {
+        ASArea.Series = Series;
+        ASArea.Point = Point;
+        ASArea.R = Borland.Vcl.Types.Unit.Rect(x1, y1, x2, y2);
+        result = true;
+        break;
+      }
+    }
+    return result;
+  }
+
+  // the same for a stacked row: each series' segment starts where the previous one of the same sign
+  // ended, positive to the right of zero and negative to the left. A pyramid or cone spans the whole
+  // pile of its side, and each series paints it from the start of its segment to the tip, so the
+  // segments are drawn in series order and tested on the mask in the reverse order.
+  protected internal Boolean DrawSHBar(TCanvas ACanvas, int Row, TCMode Mode, TPoint APoint, ref TSArea ASArea)
+  {
+    Boolean result = false;
+    int FirstSeries = 0, LastSeries = 0, FirstPoint, LastPoint, Series, CapSeries, PosEnd, NegEnd, y1, y2, oX = 0, oY = 0;
+    int[] X1, X2;
+    Boolean[] Positive;
+    TColor fColor = TColor.clBlack;
+    TBarStyle Style;
+    Boolean Focus = (Mode == TCMode.cmDrawSArea);
+    Boolean Shade = (Mode == TCMode.cmDraw) && ((FOptions & THCOptions.coBarShade) != 0);
+    if (Focus)
+    {
+      Row = GetRow(ASArea.Series);
+      FirstPoint = ASArea.Point;
+      LastPoint = ASArea.Point;
+      oX = Left;
+      oY = Top;
+    }
+    else
+    {
+      FirstPoint = 1;
+      LastPoint = NPoint;
+    }
+    GetSeriesOnRow(Row, ref FirstSeries, ref LastSeries);
+    Style = GetBarStyle(FirstSeries);
+    X1 = new int[LastSeries + 1];
+    X2 = new int[LastSeries + 1];
+    Positive = new Boolean[LastSeries + 1];
+    if (Mode == TCMode.cmDraw)
+      ACanvas.Pen.Color = ForeColor;
+    for (int Point = FirstPoint; Point <= LastPoint; Point++)
+    {
+      if (F1PointHBar)
+        y2 = GetYPos(FirstSeries, Row);
+      else
+        y2 = GetYPos(Point, Row);
+      y1 = y2 - FBWidth;
+      // segments: X1 is the left end and X2 the right end; the cap on the right end takes the
+      // colour of the last positive series
+      PosEnd = ZeroPosition;
+      NegEnd = ZeroPosition;
+      CapSeries = FirstSeries;
+      for (Series = FirstSeries; Series <= LastSeries; Series++)
+      {
+        if (get_Kind(FirstSeries) == THKind.ckSHBar)
+          Positive[Series] = sdGetValue(Series, Point, 1) >= 0.0f;
+        else
+          Positive[Series] = sdGetPercent(Series, Point) >= 0.0f;
+        if (Positive[Series])
+        {
+          X1[Series] = PosEnd;
+          PosEnd = sdGetDraw(Series, Point, 1);
+          X2[Series] = PosEnd;
+          CapSeries = Series;
+        }
+        else
+        {
+          X2[Series] = NegEnd;
+          NegEnd = sdGetDraw(Series, Point, 1);
+          X1[Series] = NegEnd;
+        }
+      }
+      for (int Index = FirstSeries; Index <= LastSeries; Index++)
+      {
+        if (Mode == TCMode.cmCalcSArea)
+          Series = LastSeries + FirstSeries - Index;
+        else
+          Series = Index;
+        if (Focus && Series != ASArea.Series)
+          continue;
+        if (Mode == TCMode.cmDraw)
+          fColor = get_ColorValues(Series);
+        switch (Style)
+        {
+          case TBarStyle.bsBar:
+            Unit.HBar(ACanvas, X1[Series], y1, X2[Series], y2, FBDepth, fColor, SCMain.Unit.GetShadowColor(fColor), false, Focus, Chart3D);
+            break;
+          case TBarStyle.bsCylinder:
+            Unit.HCyl(ACanvas, X1[Series], y1, X2[Series], y2, FBDepth, fColor, false, Focus, Shade, Chart3D);
+            break;
+          case TBarStyle.bsPyramid:
+            if (Positive[Series])
+              Unit.HPyr(ACanvas, ZeroPosition, y1, PosEnd, y2, THDirection.dRight, X1[Series], X2[Series], FBDepth, oX, oY, fColor, SCMain.Unit.GetShadowColor(fColor), Focus, Chart3D);
+            else
+              Unit.HPyr(ACanvas, NegEnd, y1, ZeroPosition, y2, THDirection.dLeft, X1[Series], X2[Series], FBDepth, oX, oY, fColor, SCMain.Unit.GetShadowColor(fColor), Focus, Chart3D);
+            break;
+          default:
+            if (Positive[Series])
+              Unit.HCone(ACanvas, ZeroPosition, y1, PosEnd, y2, THDirection.dRight, X1[Series], X2[Series], FBDepth, oX, oY, fColor, Focus, Shade, Chart3D);
+            else
+              Unit.HCone(ACanvas, NegEnd, y1, ZeroPosition, y2, THDirection.dLeft, X1[Series], X2[Series], FBDepth, oX, oY, fColor, Focus, Shade, Chart3D);
+            break;
+        }
+        if (Mode == TCMode.cmCalcSArea && FMB_IsBlack(APoint.X, APoint.Y))
+        {
+          result = true;
+          break;
+        }
+      }
+      // in 3D the right end of the pile gets its end face, tested last as a part of CapSeries
+      if (Chart3D && !Focus && !result && (Style == TBarStyle.bsBar || Style == TBarStyle.bsCylinder))
+      {
+        Series = CapSeries;
+        if (Mode == TCMode.cmDraw)
+          fColor = get_ColorValues(Series);
+        if (Style == TBarStyle.bsBar)
+          Unit.HBar(ACanvas, PosEnd, y1, PosEnd, y2, FBDepth, fColor, SCMain.Unit.GetShadowColor(fColor), true, false, true);
+        else
+          Unit.HCyl(ACanvas, PosEnd, y1, PosEnd, y2, FBDepth, fColor, true, false, Shade, true);
+        result = (Mode == TCMode.cmCalcSArea) && FMB_IsBlack(APoint.X, APoint.Y);
+      }
+      if (result)
+      {
+        ASArea.Series = Series;
+        ASArea.Point = Point;
+        ASArea.R = Borland.Vcl.Types.Unit.Rect(X1[Series], y1, X2[Series], y2);
+        break;
+      }
+    }
+    return result;
+  }
 
   // calculate series list number of the given row
   protected internal void GetSeriesOnRow(int ARow, ref int s1, ref int s2)
@@ -1564,8 +1775,8 @@ public partial class TSCHBar: TSCMain
     var Index = default(int);
     float Level;
     var Count = default(int);
-    // THCOptions.coHideGrid のチェック
-    if (!DrawText && ((FOptions & THCOptions.coHideGrid) == 0))
+    // THCOptions.coHideWall のチェック
+    if (!DrawText && ((FOptions & THCOptions.coHideWall) == 0))
    {
       ACanvas.Brush.Style = Borland.Vcl.Graphics.TBrushStyle.bsSolid;
       ACanvas.Brush.Color = FWallColor;
@@ -1632,7 +1843,7 @@ public partial class TSCHBar: TSCMain
       for (int Point = 0; Point <= Count; Point++)
      {
         // grid
-        if ((FXAxis & TAxisOptions.aoGrid) != 0 && (FOptions & THCOptions.coHideGrid) == 0 && Point > 0 && Point < Count)
+        if ((FXAxis & TAxisOptions.aoGrid) != 0 && (FOptions & THCOptions.coHideWall) == 0 && Point > 0 && Point < Count)
        {
           ACanvas.Pen.Color = FXGridColor;
           // In 3D the grid runs along the back wall and then connects diagonally back to the front
@@ -1704,7 +1915,7 @@ public partial class TSCHBar: TSCMain
           continue;
         }
         
-        if ((FYAxis & TAxisOptions.aoGrid) != 0 && (FOptions & THCOptions.coHideGrid) == 0 && Index > 0 && Index < Steps)
+        if ((FYAxis & TAxisOptions.aoGrid) != 0 && (FOptions & THCOptions.coHideWall) == 0 && Index > 0 && Index < Steps)
        {
           ACanvas.Pen.Color = FYGridColor;
           SCMain.Unit.Line2D(ACanvas, Pos + FDepth, FRPlot.Top - FDepth, Pos + FDepth, FRPlot.Bottom - FDepth);
@@ -1794,6 +2005,7 @@ public partial class TSCHBar: TSCMain
   internal int FBWidth;
   internal int FBGap;
   internal Boolean F1PointHBar;
+  internal TYInitValue FYInit;
 
   // fields end
 }
