@@ -1962,15 +1962,15 @@ public partial class TSCHBar: TSCMain
         switch (FXLabelPos)
        {
           case TXLabelPos.xlLeft:
-            ACanvas.TextOut(FRPlot.Left - hb - ACanvas.TextWidth(Text), FYPos[Point] - HalfBand - hb, Text);
+            ACanvas.TextOut(FRPlot.Left - hb - ACanvas.TextWidth(Text), FYPos[Point - 1] - HalfBand - hb, Text);
             break;
           case TXLabelPos.xlTop:
-            // Top labels sit in the space above the bar that CalcPlotArea reserved. FYPos[Point]
-            // is the band's lower edge, so FYPos[Point + 1] is the upper edge.
-            ACanvas.TextOut(FRPlot.Left + hb, FYPos[Point + 1], Text);
+            // Top labels sit in the space above the bar that CalcPlotArea reserved. FYPos[Point - 1]
+            // is the band's lower edge, so FYPos[Point] is the upper edge.
+            ACanvas.TextOut(FRPlot.Left + hb, FYPos[Point], Text);
             break;
           case TXLabelPos.xlMiddle:
-            ACanvas.TextOut(FRPlot.Left + hb, FYPos[Point] - HalfBand - hb, Text);
+            ACanvas.TextOut(FRPlot.Left + hb, FYPos[Point - 1] - HalfBand - hb, Text);
             break;
         }
       }
