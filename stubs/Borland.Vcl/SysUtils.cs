@@ -119,6 +119,9 @@ namespace Borland.Vcl.SysUtils
 					case 'm':
 						if (!IsFloat(A)) throw Invalid(AFormat, Start);
 						double V = ToDouble(A);
+						// Delphi rounds a half away from zero.
+						if ((T == 'f' || T == 'n' || T == 'm') && Math.Abs(V) < 1e15)
+							V = Math.Round(V, Math.Min(Prec < 0 ? 2 : Prec, 15), MidpointRounding.AwayFromZero);
 						if (T == 'f') S = V.ToString("F" + (Prec < 0 ? 2 : Prec), Inv);
 						else if (T == 'n') S = Grouped(V, Prec < 0 ? 2 : Prec);
 						else if (T == 'm') S = (V < 0 ? "-$" : "$") + Grouped(Math.Abs(V), Prec < 0 ? 2 : Prec);
