@@ -18,6 +18,7 @@ namespace SCHint
         [CLSCompliant(false)]
         public partial class LineSelfRef : __na21253d601aa31a4612b438b
         {
+            public static LineSelfRef Instance;
             
             /// <summary>
             /// Ties this class reference to THTLine so lookups through it resolve to that type.
@@ -56,6 +57,7 @@ namespace SCHint
         [CLSCompliant(false)]
         public partial class FontSelfRef : __na21253d601aa31a4612b438b
         {
+            public static FontSelfRef Instance;
             
             /// <summary>
             /// Ties this class reference to THTFont so lookups through it resolve to that type.
@@ -115,6 +117,7 @@ namespace SCHint
         [CLSCompliant(false)]
         public partial class TSCHintWindowClass : THintWindow.__n217e352e9b8b2769e62aaf87
         {
+            public static TSCHintWindowClass Instance;
 
             /// <summary>
             /// Sets the hint window's own type handle and points its parent at the base hint window

@@ -7,18 +7,18 @@ using Borland.Vcl.Graphics;
 using Borland.Vcl.Types;
 
 namespace SCHint {
-	public class THTLine {
+	public partial class THTLine {
 		public int Width;
 		public int Height;
 		public int Baseline;
 		public TAlignment Alignment;
 	} // THTLine
-  public class THTFont {
+  public partial class THTFont {
 		public string Face;
 		public int Size;
 		public int Color;
 	}
-  public class TSCHintWindow : THintWindow {
+  public partial class TSCHintWindow : THintWindow {
     protected internal override void Paint() {
       // The solid brush in the window colour has to be set before drawing, so the hint text is
       // painted on a filled background.

@@ -103,6 +103,12 @@ namespace SCMain
     
     public partial class TLegend : MarshalByRefObject, __n25f2fd84ce619450d147d096
 	{
+        internal TLegendAlignment FAlignment;
+        internal Borland.Vcl.Graphics.TColor FColor;
+        internal bool FFrame;
+        internal bool FVisible;
+        internal int FMaxWidth;
+        internal TNotifyEvent FOnChange;
         
         /// <summary>
         /// Every setter in this class stores the value and then calls Changed, so the owner is told
@@ -351,6 +357,7 @@ namespace SCMain
         [CLSCompliant(false)]
         public partial class TLegendClass : __na21253d601aa31a4612b438b
         {
+            public static TLegendClass Instance;
             
             public TLegendClass()
             {
@@ -389,6 +396,7 @@ namespace SCMain
         [ComVisible(false)]
         public partial class SeriesSelfRef : __na21253d601aa31a4612b438b
         {
+            public static SeriesSelfRef Instance;
             
             public SeriesSelfRef()
             {
@@ -417,6 +425,7 @@ namespace SCMain
         [CLSCompliant(false)]
         public partial class TSCMainClass : TGraphicControl.__n1c5ec5da141d933a6ea26611
         {
+            public static TSCMainClass Instance;
             /// <summary>
             /// Links TSCMain's class reference to the graphic-control class reference, which is the
             /// parent for every chart type.

@@ -27,7 +27,7 @@ namespace SCMain {
     public int Legend;
     public TRect R;
   }
-  public class TSeriesData {
+  public partial class TSeriesData {
     public int        sdNData     ;
     public float[][]  sdValue     ;
     public int[][]    sdDraw      ;

@@ -295,18 +295,15 @@ namespace SCMain
 				return result;
 			}
 		}
-		[System.Runtime.CompilerServices.IndexerName("SeriesLabels")]
-		[System.ComponentModel.Browsable(false)]
-		public string this[int ASeries]
+		[System.Runtime.CompilerServices.SpecialName]
+		public string get_SeriesLabels(int ASeries)
 		{
-			get
-			{
-				return sdGetLabel(ASeries);
-			}
-			set
-			{
-				SetSeriesLabel(ASeries, value);
-			}
+			return sdGetLabel(ASeries);
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public void set_SeriesLabels(int ASeries, string Value)
+		{
+			SetSeriesLabel(ASeries, Value);
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public string get_PointLabels(int APoint)

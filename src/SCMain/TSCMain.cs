@@ -56,6 +56,8 @@ namespace SCMain
 		/// </summary>
 		protected internal int FFontScale;
 		protected internal TBitmap FMB;
+		internal TLegend FLegend;
+		internal bool Disposed_;
 		protected internal abstract void NSeriesChanged(int NewSeries);
 		protected internal abstract void NPointChanged(int OldPoint);
 		protected internal abstract string LegendLabel(int Index);

@@ -41,6 +41,10 @@ namespace SCMisc
     }
     public partial class TYInitValue : MarshalByRefObject, __n25f2fd84ce619450d147d096
     {
+        internal float FMin;
+        internal float FMax;
+        internal bool FEnable;
+        internal TNotifyEvent FOnChange;
 
         /// <summary>
         /// Index 0 sets Min and 1 sets Max. Any other index changes no field but still calls
@@ -258,6 +262,7 @@ namespace SCMisc
 		[ComVisible(false)]
         public partial class TYInitValueClass : __na21253d601aa31a4612b438b
         {
+            public static TYInitValueClass Instance;
             
             public TYInitValueClass()
             {

@@ -108,6 +108,7 @@ namespace SCPie
         [CLSCompliant(false)]
         public partial class TSCPieClass : SCMain.TSCMain.TSCMainClass
         {
+            public static new TSCPieClass Instance;
             /// <summary>
             /// Sets the pie chart's type handle and makes the shared TSCMain class reference its
             /// parent.

@@ -15,9 +15,7 @@ using Borland.Vcl.Menus;
 
 namespace SCPie {
 
-    public enum TPieKind : byte { ckPie, ckDoughnut }
-    [Flags]public enum TPieOptions : sbyte { coShowLabel = 1, coShowValue = 2, coShowPercent = 4 }
-    public class PieComponent : SCMain.TSCMain {
+    public partial class PieComponent : SCMain.TSCMain {
 
         /// <summary>
         /// Bit of ComponentState tested to tell whether the control is being designed; random

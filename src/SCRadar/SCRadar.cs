@@ -63,6 +63,7 @@ namespace SCRadar
         [ComVisible(false)]
         public partial class TSCRadarClass : SCMain.TSCMain.TSCMainClass
         {
+            public static new TSCRadarClass Instance;
             /// <summary>
             /// Sets the radar's type handle and makes the shared TSCMain class reference its
             /// parent.

@@ -16,7 +16,7 @@ namespace SCRadar
 	/// <summary>
 	/// Class TSCRadar
 	/// </summary>
-	public class TSCRadar : TSCMain
+	public partial class TSCRadar : TSCMain
 	{
 		
 		/// <summary>
@@ -46,6 +46,7 @@ namespace SCRadar
 		internal TRect FRPlot;
 		internal int FRadius;
 		internal TPoint FCenter;
+		internal TYInitValue FYInit;
 		
 		/// <summary>
 		/// Switching into or out of the 100% kind reallocates every series' data. The last flag
@@ -380,7 +381,7 @@ namespace SCRadar
 				// sign as the hovered one over series 1 up to the hovered series, which is the
 				// stack height at that series. Example: values 3, -2, 4 at series 3 give 7.
 				if (TRKind.ckRadar < this.FKind &&
-					THintOptions.hoTotal == (this.FHintOptions & THintOptions.hoTotal))
+					THintOptions.hoStackedValue == (this.FHintOptions & THintOptions.hoStackedValue))
 				{
 					F = 0f;
 					LPos = this.sdGetValue(ASArea.Series, ASArea.Point, 1) >= 0;
@@ -417,7 +418,7 @@ namespace SCRadar
 						LHint = LHint + SCMain.Unit.PercentLabelF(this.sdGetPercent(ASArea.Series, ASArea.Point), false);
 					}
 					s1 = "";
-					if (THintOptions.hoTotalPercent == (this.FHintOptions & THintOptions.hoTotalPercent))
+					if (THintOptions.hoStackedPercent == (this.FHintOptions & THintOptions.hoStackedPercent))
 					{
 						F = 0;
 						LPos = this.sdGetPercent(ASArea.Series, ASArea.Point) >= 0;
