@@ -52,6 +52,44 @@ String V;
 }
 
 /// <summary>
+/// The colour a font tag names, as #rrggbb or as one of the sixteen basic HTML colour names, in
+/// TColor's 0x00BBGGRR order. For example, "#ff8000" gives 0x000080FF and "red" gives 0x000000FF.
+/// An empty or unknown value gives ADefault.
+/// </summary>
+public static TColor GetHTMLColor(String S, TColor ADefault)
+{
+TColor result;
+int i;
+	result = ADefault;
+	S = SysUtils.Unit.LowerCase(SysUtils.Unit.Trim(S ?? ""));
+	if ((S.Length == 7) && (S[0] == '#'))
+	{
+	  if (int.TryParse(S.Substring(1), System.Globalization.NumberStyles.AllowHexSpecifier, null, out i))
+	    result = (TColor)(((i >> 16) & 255) | (i & 65280) | ((i & 255) << 16));
+	}
+	else switch (S)
+	{
+	  case "black": result = (TColor)0x000000; break;
+	  case "maroon": result = (TColor)0x000080; break;
+	  case "green": result = (TColor)0x008000; break;
+	  case "olive": result = (TColor)0x008080; break;
+	  case "navy": result = (TColor)0x800000; break;
+	  case "purple": result = (TColor)0x800080; break;
+	  case "teal": result = (TColor)0x808000; break;
+	  case "gray": result = (TColor)0x808080; break;
+	  case "silver": result = (TColor)0xC0C0C0; break;
+	  case "red": result = (TColor)0x0000FF; break;
+	  case "lime": result = (TColor)0x00FF00; break;
+	  case "yellow": result = (TColor)0x00FFFF; break;
+	  case "blue": result = (TColor)0xFF0000; break;
+	  case "fuchsia": result = (TColor)0xFF00FF; break;
+	  case "aqua": result = (TColor)0xFFFF00; break;
+	  case "white": result = (TColor)0xFFFFFF; break;
+	}
+	return result;
+}
+
+/// <summary>
 /// When measuring, Height and Baseline only grow to the tallest height and largest descent of the
 /// current font, so a line ends up as high as its tallest run. Width always advances by the text
 /// width in both modes.

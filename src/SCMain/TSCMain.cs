@@ -744,6 +744,92 @@ namespace SCMain
 			}
 		}
 		/// <summary>
+		/// Draws, hit-tests or outlines the legend laid out by CalcArea. Each entry is a swatch K
+		/// square, a gap of J and its label within FLWidth; rows are K high with L between them.
+		/// A side legend has one column, a top or bottom one FLCol columns FLWidth + 2K apart.
+		/// cmDraw fills FRLegend (framed when Legend.Frame) and the swatches in the shape pass and
+		/// writes the labels in the text pass; cmCalcSArea sets ASArea to the entry under P and
+		/// answers whether there is one; cmDrawSArea outlines ASArea's entry with an inverting pen.
+		/// </summary>
+		protected internal bool DrawLegend(TCanvas c, TCMode Mode, TPoint P, ref TSArea ASArea, bool DrawText)
+		{
+			bool result = false;
+			int I, J, K, L, X, Y, NCol;
+			string S;
+			TRect R;
+			K = c.TextHeight("Wg");
+			J = K / 2;
+			L = J + J / 2;
+			K = K * FFontScale;
+			J = J * FFontScale;
+			L = L * FFontScale;
+			if (FLegend.Alignment == TLegendAlignment.laLeft || FLegend.Alignment == TLegendAlignment.laRight)
+				NCol = 1;
+			else
+				NCol = FLCol;
+			if (NCol < 1)
+				NCol = 1;
+			if (Mode == TCMode.cmDrawSArea)
+			{
+				// Drawing the same outline twice with an inverting pen gives the picture back.
+				R = ASArea.R;
+				Borland.Vcl.Windows.Unit.InflateRect(ref R, 2, 2);
+				c.Pen.Color = FForeColor;
+				c.Pen.Mode = TPenMode.pmNot;
+				c.Brush.Style = TBrushStyle.bsClear;
+				c.Rectangle(R.Left, R.Top, R.Right, R.Bottom);
+				c.Pen.Mode = TPenMode.pmCopy;
+				c.Brush.Style = TBrushStyle.bsSolid;
+				return result;
+			}
+			if (Mode == TCMode.cmDraw && !DrawText)
+			{
+				R = FRLegend;
+				Borland.Vcl.Windows.Unit.InflateRect(ref R, J / 2, J / 2);
+				c.Brush.Style = TBrushStyle.bsSolid;
+				c.Brush.Color = FLegend.Color;
+				if (FLegend.Frame)
+				{
+					c.Pen.Color = FForeColor;
+					c.Rectangle(R.Left, R.Top, R.Right, R.Bottom);
+				}
+				else
+					c.FillRect(R);
+			}
+			for (I = 1; I <= FNSeries; I++)
+			{
+				X = FRLegend.Left + ((I - 1) % NCol) * (FLWidth + (K << 1));
+				Y = FRLegend.Top + ((I - 1) / NCol) * (K + L);
+				R = Borland.Vcl.Types.Unit.Rect(X, Y, X + K + J + FLWidth, Y + K);
+				if (Mode == TCMode.cmCalcSArea)
+				{
+					if (Borland.Vcl.Types.Unit.PtInRect(R, P))
+					{
+						ASArea.Legend = I;
+						ASArea.R = R;
+						result = true;
+						break;
+					}
+				}
+				else if (DrawText)
+				{
+					// A label wider than FLWidth (a side legend held to MaxWidth) is cut short.
+					S = LegendLabel(I);
+					while (!string.IsNullOrEmpty(S) && c.TextWidth(S) * FFontScale > FLWidth)
+						S = S.Substring(0, S.Length - 1);
+					if (!string.IsNullOrEmpty(S))
+						c.TextOut(X + K + J, Y, S);
+				}
+				else
+				{
+					c.Pen.Color = FForeColor;
+					c.Brush.Color = sdGetColor(I);
+					c.Rectangle(X, Y, X + K, Y + K);
+				}
+			}
+			return result;
+		}
+		/// <summary>
 		/// Each target is painted in two passes. The pass with DrawText false fills the background
 		/// and draws the legend shapes and chart body. The pass with DrawText true draws captions,
 		/// legend text and chart text on a clear brush over that background.
