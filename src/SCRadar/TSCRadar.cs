@@ -65,13 +65,13 @@ namespace SCRadar
 				{
 					
 					for (LI = 1; LI <= this.NSeries; LI++)
-						sdReAllocData(LI, 1, 4, true, false);
+						sdReAllocData(LI, 1, 5, true, false);
 				}
 				if (Value == TRKind.ckS100Radar)
 				{
 					
 					for (LI = 1; LI <= this.NSeries; LI++)
-						sdReAllocData(LI, 1, 4, true, true);
+						sdReAllocData(LI, 1, 5, true, true);
 				}
 				this.FKind = Value;
 				this.CUpdate(TCStatus.csCalcAll);
