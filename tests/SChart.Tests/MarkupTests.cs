@@ -37,7 +37,7 @@ namespace SChart.Tests
 
 		static TRect Measure(TCanvas c, string s)
 		{
-			TRect r = Unit.Rect(0, 0, 0, 0);
+			TRect r = Borland.Vcl.Types.Unit.Rect(0, 0, 0, 0);
 			SCHint.Unit.DrawHText(c, s, ref r, false);
 			return r;
 		}
@@ -52,7 +52,7 @@ namespace SChart.Tests
 			Assert.Equal((c.TextWidth("Wg"), c.TextHeight("Wg")), (plain.Right, plain.Bottom));
 			var two = Measure(c, "<center>Wg<br>W");
 			Assert.Equal((plain.Right, 2 * plain.Bottom), (two.Right, two.Bottom));
-			Assert.True(Measure(c, "<b>Wg</b>").Right > plain.Right);
+			Assert.True(Measure(c, "<font face=\"DejaVu Sans\"><b>Wg</b></font>").Right > Measure(c, "<font face=\"DejaVu Sans\">Wg</font>").Right);
 			var big = Measure(c, "W<font size=20 color=red>g</font>");
 			Assert.True(big.Bottom > plain.Bottom && big.Right > plain.Right);
 			// Tags leave the canvas font as it was.

@@ -23,12 +23,18 @@ namespace SChart.Tests
 		}
 
 		// Bounding box (Left, Top, Right, Bottom inclusive) and count of the pixels in colour col.
-		static (int L, int T, int R, int B, int N) Find(TBitmap bmp, TColor col, int y0 = 0)
+		static (int L, int T, int R, int B, int N) Find(TBitmap bmp, TColor col, int y0 = 0) =>
+			Find(bmp, c => c == col, y0);
+
+		// Text is smoothed: its pixels are dark rather than pure black.
+		static bool Dark(TColor c) => ((int)c & 0xFF) < 100 && ((int)c >> 8 & 0xFF) < 100 && ((int)c >> 16 & 0xFF) < 100;
+
+		static (int L, int T, int R, int B, int N) Find(TBitmap bmp, Func<TColor, bool> match, int y0 = 0)
 		{
 			int l = int.MaxValue, t = int.MaxValue, r = -1, b = -1, n = 0;
 			for (int y = y0; y < bmp.Height; y++)
 				for (int x = 0; x < bmp.Width; x++)
-					if (bmp.Canvas.get_Pixels(x, y) == col)
+					if (match(bmp.Canvas.get_Pixels(x, y)))
 					{ n++; l = Math.Min(l, x); t = Math.Min(t, y); r = Math.Max(r, x); b = Math.Max(b, y); }
 			return (l, t, r, b, n);
 		}
@@ -101,7 +107,7 @@ namespace SChart.Tests
 			p.Options = TPieOptions.coShowLabel | TPieOptions.coShowValue | TPieOptions.coShowPercent;
 			var bmp = Render(p);
 			var slice = Find(bmp, (TColor)0x0000FF);
-			var text = Find(bmp, TColor.clBlack, 20);
+			var text = Find(bmp, Dark, 20);
 			Assert.True(slice.R - slice.L < after.R - after.L);
 			Assert.True(text.R > slice.R);
 		}
@@ -209,6 +215,7 @@ namespace SChart.Tests
 			var p = Pie(10, 20);
 			p.Legend.Visible = false;
 			p.Chart3D = false;
+			p.set_ColorValues(2, Yellow);
 			int plain = Find(Render(p), (TColor)0xFF0000).R;
 			p.TopCaption = "<center><b>Title</b><br><font color=red size=14>Red</font>";
 			p.BottomCaption = "<center>bottom";
@@ -230,9 +237,9 @@ namespace SChart.Tests
 			p.ForeColor = TColor.clGray;
 			p.Options = TPieOptions.coShowValue;
 			p.ValueFormat = "%.1f";
-			int withText = Find(Render(p), TColor.clBlack, 20).N;
+			int withText = Find(Render(p), Dark, 20).N;
 			p.ValueFormat = "%d";
-			int empty = Find(Render(p), TColor.clBlack, 20).N;
+			int empty = Find(Render(p), Dark, 20).N;
 			Assert.True(withText > empty + 20);
 		}
 
