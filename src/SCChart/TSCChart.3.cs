@@ -22,6 +22,8 @@ namespace SCChart
         [CLSCompliant(false)]
         public partial class TSCChartClass : SCMain.TSCMain.TSCMainClass
         {
+            public static new TSCChart.TSCChartClass Instance;
+
             /// <summary>
             /// Sets TSCChart's type handle and makes the shared TSCMain class reference its parent,
             /// so lookups go up to the common base.

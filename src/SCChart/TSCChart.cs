@@ -80,11 +80,26 @@ namespace SCChart
 		internal int FNVP;
 		internal int FLeftVP;
 		internal int FRightVP;
+		internal SCMisc.TYInitValue FInit1;
+		internal SCMisc.TYInitValue FInit2;
 		internal TChartKind GetKind(int ASeries)
 		{
 			// The kind code is stored as an int in the series data and is narrowed to a byte
 			// before the enum cast, so only the low eight bits count.
 			return (TChartKind) (/*unchecked*/(byte) (sdGetKind((int) ASeries)));
+		}
+		/// <summary>
+		/// The kind decides how many value rows a series holds and whether it keeps percentages,
+		/// so both are reallocated before the kind is written.
+		/// </summary>
+		internal void SetKind(int ASeries, TChartKind Value)
+		{
+			if (GetKind(ASeries) != Value)
+			{
+				sdReAllocData(ASeries, Unit.NData[(byte) Value], 6, (bool) true, Value == TChartKind.ckS100Area || Value == TChartKind.ckS100Bar || Value == TChartKind.ckCS100Bar);
+				sdSetKind(ASeries, (int) Value);
+				CUpdate(SCMain.TCStatus.csCalcAll);
+			}
 		}
 		internal void SetAxis(int Index, SCMisc.TAxisOptions Value)
 		{
@@ -1131,11 +1146,28 @@ namespace SCChart
 		public int CalcYValue(TYAxis AYAxis, int ASeries, float AYValue)
 		{
 			int result = 0;
+			float Min = FMin1, Scale = FScale1, dLog = FYLog[0];
+			if (AYAxis == TYAxis.yaRight)
+			{
+				Min = FMin2;
+				Scale = FScale2;
+				dLog = FYLog[1];
+			}
+			// The same mapping as CalcChartData, then lifted by the 3D offset of the series' row.
+			if (dLog > 0)
+				AYValue = SCMain.Unit.Log((float) Math.Abs(AYValue), dLog);
+			Scale = FPlotHeight / Scale;
+			result = FRPlot.Bottom - (int) Math.Round((double) ((AYValue - Min) * Scale)) - CalcXPos(GetRow(ASeries));
+			CalcXPos(1);
 			return result;
 		}
 		public int CalcXPoint(int ASeries, int APoint)
 		{
 			int result = 0;
+			CalcXPos(GetRow(ASeries));
+			if (InPointRange(APoint))
+				result = FXPos[APoint];
+			CalcXPos(1);
 			return result;
 		}
 		/// <summary>
@@ -1150,6 +1182,722 @@ namespace SCChart
 				DrawBackground(c, DrawText);
 				if (!DrawText)
 				     DoDrawChart(c, FNRow);
+			}
+		}
+		/// <summary>
+		/// Lays the chart out: rows and groups from the kinds, the range of each Y axis, the plot
+		/// rectangle less the room of labels, captions and 3D depth, the zero line and the X
+		/// positions.
+		/// </summary>
+		protected internal override void CalcPlotArea(TCanvas c, TRect ARect)
+		{
+			int hh = 0, hb = 0, w = 0, s1 = 0, s2 = 0;
+			float V = 0;
+			bool b = false;
+			TChartKind k;
+			FRPlot = ARect;
+			hh = c.TextHeight("Wg");
+			hb = hh / 2;
+			hh = hh * FFontScale;
+			hb = hb * FFontScale;
+			// A group is one stack: following series of the same stacked kind on the same axis.
+			// A row is one depth in 3D: a group, or following groups of the clustered kinds, which
+			// stand side by side.
+			FRow = new int[NSeries];
+			FGroup = new int[NSeries];
+			FNRow = 0;
+			FNGroup = 0;
+			for (int s = 1; s <= NSeries; s ++)
+			{
+				k = GetKind(s);
+				b = s > 1 && k >= TChartKind.ckSArea && k == GetKind(s - 1) && GetYAxis(s) == GetYAxis(s - 1);
+				if (!b)
+				{
+					FGroup[FNGroup] = s;
+					FNGroup ++;
+					if (!(s > 1 && IsClustered(k) && IsClustered(GetKind(s - 1))))
+					{
+						FRow[FNRow] = s;
+						FNRow ++;
+					}
+				}
+			}
+			// The 100 % kinds keep each series' share of the absolute sum of its stack.
+			for (int g = 1; g <= FNGroup; g ++)
+			{
+				GetSeriesOnGroup(g, ref s1, ref s2);
+				if (GetKind(s1) >= TChartKind.ckS100Area)
+				{
+					for (int p = 1; p <= NPoint; p ++)
+					{
+						V = 0;
+						for (int s = s1; s <= s2; s ++)
+							V = V + (float) Math.Abs(sdGetValue(s, p, 1));
+						if (V == 0)
+							V = 1;
+						for (int s = s1; s <= s2; s ++)
+							sdSetPercent(s, p, (float) (100.0 * Math.Abs(sdGetValue(s, p, 1)) / V));
+					}
+				}
+			}
+			showY1 = CalcMinMax(TYAxis.yaLeft, FInit1, FYLog[0], ref FMin1, ref FMax1, ref FDiv1, ref FScale1);
+			showY2 = CalcMinMax(TYAxis.yaRight, FInit2, FYLog[1], ref FMin2, ref FMax2, ref FDiv2, ref FScale2);
+			if (showY1 && showY2 && FYLog[0] == 0 && FYLog[1] == 0)
+			{
+				SCMisc.Unit.SyncMinMax(ref FMin1, ref FMax1, ref FDiv1, ref FMin2, ref FMax2, ref FDiv2);
+				FScale1 = FMax1 - FMin1;
+				FScale2 = FMax2 - FMin2;
+			}
+			// Half a line above the plot for the top value label.
+			FRPlot.Top = FRPlot.Top + hb;
+			if (showY1)
+			{
+				if (FY1Caption.cpLabel != null && FY1Caption.cpLabel.Length > 0)
+				{
+					FY1Caption.CaptionX = FRPlot.Left;
+					FRPlot.Left = FRPlot.Left + hh + hb;
+				}
+				if ((FY1Axis & SCMisc.TAxisOptions.aoVisible) != 0 && (FY1Axis & SCMisc.TAxisOptions.aoLabel) != 0)
+					FRPlot.Left = FRPlot.Left + YLabelWidth(c, TYAxis.yaLeft, FMin1, FMax1, FDiv1, FScale1, FYLog[0]) + hb;
+			}
+			if (showY2)
+			{
+				if (FY2Caption.cpLabel != null && FY2Caption.cpLabel.Length > 0)
+				{
+					FRPlot.Right = FRPlot.Right - hh;
+					FY2Caption.CaptionX = FRPlot.Right;
+					FRPlot.Right = FRPlot.Right - hb;
+				}
+				if ((FY2Axis & SCMisc.TAxisOptions.aoVisible) != 0 && (FY2Axis & SCMisc.TAxisOptions.aoLabel) != 0)
+					FRPlot.Right = FRPlot.Right - YLabelWidth(c, TYAxis.yaRight, FMin2, FMax2, FDiv2, FScale2, FYLog[1]) - hb;
+			}
+			else
+				FRPlot.Right = FRPlot.Right - hb;
+			if (FXCaption.cpLabel != null && FXCaption.cpLabel.Length > 0)
+			{
+				FRPlot.Bottom = FRPlot.Bottom - hh;
+				FXCaption.CaptionY = FRPlot.Bottom;
+				FRPlot.Bottom = FRPlot.Bottom - hb;
+			}
+			if ((FXAxis & SCMisc.TAxisOptions.aoVisible) != 0 && (FXAxis & SCMisc.TAxisOptions.aoLabel) != 0)
+			{
+				// Rotated labels take their widest text below the axis; staggered ones a second
+				// line. Rotation wins, as in DrawBackground.
+				if ((FOptions & TCOptions.coRotateXLabel) != 0)
+				{
+					w = 0;
+					for (int p = FLeftVP; p <= FRightVP; p ++)
+						w = Math.Max(w, c.TextWidth(get_PointLabels(p)) * FFontScale);
+					FRPlot.Bottom = FRPlot.Bottom - w - hh;
+				}
+				else
+				{
+					FRPlot.Bottom = FRPlot.Bottom - hh - hb;
+					if ((FOptions & TCOptions.coStaggerXLabel) != 0)
+						FRPlot.Bottom = FRPlot.Bottom - hh;
+				}
+			}
+			// In 3D each row gets Percent3D of a point's slot as depth, two thirds of it for the
+			// row's shapes; the whole depth is taken at the top and right.
+			FDepth = 0;
+			FBDepth = 0;
+			if (Chart3D && FNRow > 0)
+			{
+				FDepth = (int) Math.Round((double) (FRPlot.Right - FRPlot.Left) / FNVP * FNRow * FPercent3D * 0.01);
+				FDepth = Math.Min(FDepth, Math.Min(FRPlot.Right - FRPlot.Left, FRPlot.Bottom - FRPlot.Top) / 2);
+				FRPlot.Top = FRPlot.Top + FDepth;
+				FRPlot.Right = FRPlot.Right - FDepth;
+				FBDepth = FDepth / FNRow;
+				FBDepth = FBDepth - FBDepth / 3;
+			}
+			FPlotHeight = FRPlot.Bottom - FRPlot.Top;
+			// Bars stand on the zero line of the left axis (of the right one when only it shows),
+			// kept inside the plot; on a log axis they stand on the bottom.
+			if (showY1 || !showY2)
+				zeroLineY = FRPlot.Bottom + (int) Math.Round((double) (FMin1 / FScale1 * FPlotHeight));
+			else
+				zeroLineY = FRPlot.Bottom + (int) Math.Round((double) (FMin2 / FScale2 * FPlotHeight));
+			if (zeroLineY > FRPlot.Bottom || (showY1 || !showY2) && FYLog[0] > 0 || !(showY1 || !showY2) && FYLog[1] > 0)
+				zeroLineY = FRPlot.Bottom;
+			if (zeroLineY < FRPlot.Top)
+				zeroLineY = FRPlot.Top;
+			FCRow = 0;
+			CalcXPos(1);
+		}
+		internal static bool IsClustered(TChartKind AKind)
+		{
+			return AKind == TChartKind.ckCBar || AKind == TChartKind.ckCSBar || AKind == TChartKind.ckCS100Bar;
+		}
+		/// <summary>
+		/// The range of one Y axis over the groups on it, starting from its init value when that is
+		/// Enabled; answers whether any series uses the axis. Missing values (OValue, NValue) are
+		/// left out.
+		/// </summary>
+		protected internal bool CalcMinMax(TYAxis AYAxis, SCMisc.TYInitValue AInit, float ALog, ref float AMin, ref float AMax, ref float ADiv, ref float AScale)
+		{
+			bool result = false;
+			int s1 = 0, s2 = 0;
+			float v = 0, PosSum = 0, NegSum = 0;
+			TChartKind k;
+			if (AInit.Enabled)
+			{
+				AMin = AInit.Min;
+				AMax = AInit.Max;
+			}
+			else
+			{
+				AMin = SCMain.Unit.MaxDataValue;
+				AMax = -AMin;
+			}
+			for (int g = 1; g <= FNGroup; g ++)
+			{
+				GetSeriesOnGroup(g, ref s1, ref s2);
+				if (GetYAxis(s1) != AYAxis)
+					continue;
+				result = true;
+				k = GetKind(s1);
+				for (int p = 1; p <= NPoint; p ++)
+				{
+					PosSum = 0;
+					NegSum = 0;
+					for (int s = s1; s <= s2; s ++)
+					{
+						for (int d = 1; d <= Unit.NData[(byte) k]; d ++)
+						{
+							if (k >= TChartKind.ckS100Area)
+								v = sdGetPercent(s, p);
+							else
+								v = sdGetValue(s, p, d);
+							if (v == Unit.OValue || v == Unit.NValue)
+								continue;
+							if (ALog > 0 || k >= TChartKind.ckSArea && Chart3D && (k == TChartKind.ckSArea || k == TChartKind.ckS100Area))
+								v = (float) Math.Abs(v);
+							// Area stacks add up in order (StackSeriesValues); bar stacks add
+							// positive and negative values apart (StackPosNegValues).
+							if (k == TChartKind.ckSArea || k == TChartKind.ckS100Area)
+								v = PosSum = PosSum + v;
+							else if (k >= TChartKind.ckSArea)
+								if (v >= 0)
+									v = PosSum = PosSum + v;
+								else
+									v = NegSum = NegSum + v;
+							// A full 100 % stack counts as 99 so that MinMax ends the axis at 100.
+							if (k >= TChartKind.ckS100Area && v >= 100)
+								v = 99;
+							if (v < AMin)
+								AMin = v;
+							if (v > AMax)
+								AMax = v;
+						}
+					}
+				}
+			}
+			if (AMin > AMax)
+			{
+				AMin = 0;
+				AMax = 0;
+			}
+			if (ALog > 0)
+			{
+				if (AMin < 0)
+					AMin = 0;
+				if (AMax <= 0)
+					AMax = 1;
+				ADiv = MinMaxLog(ref AMin, ref AMax, AMin, AMax, ALog);
+				if (AMax <= AMin)
+				{
+					AMax = AMin + 1;
+					ADiv = 1;
+				}
+			}
+			else
+				ADiv = SCMisc.Unit.MinMax(ref AMin, ref AMax, AMin, AMax);
+			AScale = AMax - AMin;
+			return result;
+		}
+		/// <summary>
+		/// The widest value label of an axis, over the same steps that DrawBackground labels.
+		/// </summary>
+		protected internal int YLabelWidth(TCanvas c, TYAxis AYAxis, float AMin, float AMax, float ADiv, float AScale, float ALog)
+		{
+			int result = 0;
+			float V = 0;
+			string str = "";
+			if (ADiv > 0)
+				V = AMax + ADiv;
+			else
+				V = AMin + ADiv;
+			for (int l = 0; l <= (int) Math.Abs(AScale / ADiv); l ++)
+			{
+				V = V - ADiv;
+				if (ALog > 0)
+					str = ValueLabelF(AYAxis, (float) Math.Pow(ALog, V));
+				else
+					str = ValueLabelF(AYAxis, V);
+				result = Math.Max(result, c.TextWidth(str) * FFontScale);
+			}
+			return result;
+		}
+		/// <summary>
+		/// The screen Y of every value row of every point into its draw slot; stacked kinds through
+		/// StackSeriesValues (areas) or StackPosNegValues (bars).
+		/// </summary>
+		protected internal override void CalcChartData()
+		{
+			AxisScaleInfo Info = default(AxisScaleInfo);
+			int s1 = 0, s2 = 0;
+			TChartKind k;
+			for (int g = 1; g <= FNGroup; g ++)
+			{
+				GetSeriesOnGroup(g, ref s1, ref s2);
+				k = GetKind(s1);
+				if (GetYAxis(s1) == TYAxis.yaLeft)
+				{
+					Info.Min = FMin1;
+					Info.Scale = FPlotHeight / FScale1;
+					Info.dLog = FYLog[0];
+				}
+				else
+				{
+					Info.Min = FMin2;
+					Info.Scale = FPlotHeight / FScale2;
+					Info.dLog = FYLog[1];
+				}
+				Info.bLog = Info.dLog > 0;
+				Info.bPercent = k >= TChartKind.ckS100Area;
+				if (k == TChartKind.ckSArea || k == TChartKind.ckS100Area)
+					StackSeriesValues(ref Info, this, s1, s2);
+				else if (k >= TChartKind.ckSArea)
+					StackPosNegValues(ref Info, this, s1, s2);
+				else
+				{
+					for (int p = 1; p <= NPoint; p ++)
+					{
+						for (int d = 1; d <= Unit.NData[(byte) k]; d ++)
+						{
+							Info.Delta = sdGetValue(s1, p, d);
+							// On a log axis a zero lies on the bottom.
+							if (Info.bLog)
+								if (Info.Delta == 0)
+									Info.Delta = Info.Min;
+								else
+									Info.Delta = SCMain.Unit.Log((float) Math.Abs(Info.Delta), Info.dLog);
+							sdSetDraw(s1, p, d, FRPlot.Bottom - (int) Math.Round((double) ((Info.Delta - Info.Min) * Info.Scale)));
+						}
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Draws the rows from ARow (the back) to 1 (the front), each series by its kind.
+		/// </summary>
+		protected internal void DoDrawChart(TCanvas c, int ARow)
+		{
+			SeriesDrawInfo Info = default(SeriesDrawInfo);
+			SCMain.TSArea SArea = default(SCMain.TSArea);
+			TPoint P = Borland.Vcl.Types.Unit.Point(0, 0);
+			int s1 = 0, s2 = 0, k = 0;
+			TChartKind Kind;
+			for (int row = ARow; row >= 1; row --)
+			{
+				GetSeriesOnRow(row, ref s1, ref s2);
+				k = CalcXPos(row);
+				Kind = GetKind(s1);
+				c.Pen.Color = ForeColor;
+				c.Brush.Style = TBrushStyle.bsSolid;
+				switch (Kind)
+				{
+					case TChartKind.ckLine:
+					case TChartKind.ckStair:
+						Info.SeriesTotal = s1;
+						Info.BarBottom = k;
+						Info.Canvas = c;
+						Info.hColor = get_ColorValues(s1);
+						Info.lKind = Kind;
+						Info.MStyle = get_MarkerStyle(s1);
+						Info.MSize = get_MarkerSize(s1) * FFontScale;
+						DrawLineSeries(ref Info, this);
+						break;
+					case TChartKind.ckArea:
+					case TChartKind.ckSArea:
+					case TChartKind.ckS100Area:
+						DrawArea(c, s1, s2, k, SCMain.TCMode.cmDraw, P, ref SArea);
+						break;
+					case TChartKind.ckBar:
+					case TChartKind.ckSBar:
+					case TChartKind.ckS100Bar:
+						DrawBar(c, row, SCMain.TCMode.cmDraw, P, ref SArea);
+						break;
+					case TChartKind.ckCBar:
+					case TChartKind.ckCSBar:
+					case TChartKind.ckCS100Bar:
+						DrawCBar(c, row, k, SCMain.TCMode.cmDraw, P, ref SArea);
+						break;
+					default:
+						DrawPrice(c, s1, k, SCMain.TCMode.cmDraw, P, ref SArea);
+						break;
+				}
+			}
+			c.Pen.Color = ForeColor;
+			c.Pen.Width = 1;
+		}
+		/// <summary>
+		/// The areas of series ASeries1 to ASeries2 of one stack, each a shape from its line down
+		/// to the line below it (the zero line for the first), extruded by FBDepth in 3D. In
+		/// cmCalcSArea the front series are tested first; cmDrawSArea outlines ASArea's series.
+		/// </summary>
+		protected internal bool DrawArea(TCanvas c, int ASeries1, int ASeries2, int Y0, SCMain.TCMode Mode, TPoint P, ref SCMain.TSArea ASArea)
+		{
+			bool result = false;
+			int n = FRightVP - FLeftVP + 1, y = 0, s = 0;
+			TPoint[] Pnts = new TPoint[n << 1];
+			TColor c1 = TColor.clBlack, c2 = TColor.clBlack;
+			for (int i = ASeries1; i <= ASeries2; i ++)
+			{
+				s = i;
+				if (Mode == SCMain.TCMode.cmCalcSArea)
+					s = ASeries2 + ASeries1 - i;
+				else if (Mode == SCMain.TCMode.cmDrawSArea && s != ASArea.Series)
+					continue;
+				for (int p = FLeftVP; p <= FRightVP; p ++)
+				{
+					Pnts[p - FLeftVP] = Borland.Vcl.Types.Unit.Point(FXPos[p], sdGetDraw(s, p, 1) - Y0);
+					if (s > ASeries1)
+						y = sdGetDraw(s - 1, p, 1) - Y0;
+					else
+						y = zeroLineY - Y0;
+					Pnts[(n << 1) - 1 - (p - FLeftVP)] = Borland.Vcl.Types.Unit.Point(FXPos[p], y);
+				}
+				if (Mode == SCMain.TCMode.cmDraw)
+				{
+					c1 = get_ColorValues(s);
+					c2 = SCMain.Unit.GetShadowColor(c1);
+					if (Chart3D)
+					{
+						for (int p = 0; p <= n - 2; p ++)
+							SCMisc.Unit.Line3D(c, Pnts[p].X, Pnts[p].Y, Pnts[p + 1].X, Pnts[p + 1].Y, FBDepth, c1, c2, false);
+						SCMisc.Unit.Line3D(c, Pnts[n].X, Pnts[n].Y, Pnts[n - 1].X, Pnts[n - 1].Y, FBDepth, c1, c2, false);
+					}
+					c.Brush.Color = c1;
+				}
+				c.Polygon(Pnts);
+				if (Mode == SCMain.TCMode.cmCalcSArea && FMB_IsBlack(P.X, P.Y))
+				{
+					result = true;
+					ASArea.Series = s;
+					ASArea.Point = GetPOnPoint(P);
+					break;
+				}
+			}
+			return result;
+		}
+		/// <summary>
+		/// A row of the clustered kinds: its groups stand side by side within the bar width of
+		/// DrawBar, each drawn as a stack by DrawBarBC or DrawBarPC.
+		/// </summary>
+		protected internal bool DrawCBar(TCanvas c, int ARow, int Y0, SCMain.TCMode Mode, TPoint P, ref SCMain.TSArea ASArea)
+		{
+			bool result = false;
+			int s1 = 0, s2 = 0, g1 = 0, g2 = 0, w = 0, bw = 0, x = 0, p = 0, g = 0;
+			SCMain.TBarStyle style;
+			GetSeriesOnRow(ARow, ref s1, ref s2);
+			g1 = GetGroup(s1);
+			g2 = GetGroup(s2);
+			w = (int) Math.Round((double) (FBWidth * 0.6));
+			bw = w / (g2 - g1 + 1);
+			for (int h = 0; h <= FNVP - 1; h ++)
+			{
+				for (int i = g1; i <= g2; i ++)
+				{
+					// Hit testing goes from right to left, front shapes first, as in DrawBar.
+					if (Mode == SCMain.TCMode.cmCalcSArea)
+					{
+						p = FRightVP - h;
+						g = g2 + g1 - i;
+					}
+					else
+					{
+						p = FLeftVP + h;
+						g = i;
+					}
+					GetSeriesOnGroup(g, ref s1, ref s2);
+					x = FXPos[p] - w / 2 + (g - g1) * bw;
+					style = get_BarStyle(s1);
+					if (style != SCMain.TBarStyle.bsBar && style != SCMain.TBarStyle.bsCylinder)
+						result = DrawBarPC(c, s1, s2, p, x, bw, FBDepth, Y0, Mode, P, ref ASArea);
+					else
+						result = DrawBarBC(c, s1, s2, p, x, bw, FBDepth, Y0, Mode, P, ref ASArea);
+					if (result)
+						return result;
+				}
+			}
+			return result;
+		}
+		/// <summary>
+		/// The price points of a series through DrawOhlcPoint: lines in the series' colour, candles
+		/// outlined in ForeColor. cmCalcSArea tests from right to left; cmDrawSArea draws ASArea's
+		/// point only.
+		/// </summary>
+		protected internal bool DrawPrice(TCanvas c, int ASeries, int Y0, SCMain.TCMode Mode, TPoint P, ref SCMain.TSArea ASArea)
+		{
+			bool result = false;
+			ColumnDrawInfo Info = default(ColumnDrawInfo);
+			Info.Kind = GetKind(ASeries);
+			Info.Canvas = c;
+			Info.BaseY = Y0;
+			Info.bWidth = (int) Math.Round((double) (FBWidth * 0.3));
+			Info.Mode = Mode;
+			Info.hColor = TColor.clBlack;
+			if (Mode == SCMain.TCMode.cmDraw)
+			{
+				Info.hColor = get_ColorValues(ASeries);
+				if (Info.Kind != TChartKind.ckCStick)
+					c.Pen.Color = Info.hColor;
+			}
+			if (Mode == SCMain.TCMode.cmDrawSArea)
+				DrawOhlcPoint(this, ref Info, ASeries, ASArea.Point);
+			else
+			{
+				for (int h = 0; h <= FNVP - 1; h ++)
+				{
+					if (Mode == SCMain.TCMode.cmCalcSArea)
+					{
+						DrawOhlcPoint(this, ref Info, ASeries, FRightVP - h);
+						result = FMB_IsBlack(P.X, P.Y);
+						if (result)
+						{
+							ASArea.Series = ASeries;
+							ASArea.Point = FRightVP - h;
+							break;
+						}
+					}
+					else
+						DrawOhlcPoint(this, ref Info, ASeries, FLeftVP + h);
+				}
+			}
+			c.Pen.Color = ForeColor;
+			return result;
+		}
+		/// <summary>
+		/// The marker of a line series used for hit tests and focus: its own style in 2D, a
+		/// square where it has none or in 3D, at least 3 pixels.
+		/// </summary>
+		internal SCMain.TMarkerStyle HitMarker(int ASeries, ref int ASize)
+		{
+			SCMain.TMarkerStyle result = get_MarkerStyle(ASeries);
+			ASize = Math.Max(get_MarkerSize(ASeries), 3);
+			if (result == SCMain.TMarkerStyle.msNone || Chart3D || GetKind(ASeries) == TChartKind.ckStair)
+				result = SCMain.TMarkerStyle.msSquare;
+			return result;
+		}
+		/// <summary>
+		/// Hit test on the mask, front row first: bars, price points, line markers then segments
+		/// (widened by two pixels), area shapes.
+		/// </summary>
+		protected internal override bool CalcSArea(TCanvas c, TPoint APoint, ref SCMain.TSArea ASArea)
+		{
+			bool result = false;
+			int s1 = 0, s2 = 0, k = 0, n = 0, y1 = 0, y2 = 0;
+			TChartKind Kind;
+			SCMain.TMarkerStyle MStyle;
+			for (int row = 1; row <= FNRow && !result; row ++)
+			{
+				GetSeriesOnRow(row, ref s1, ref s2);
+				k = CalcXPos(row);
+				Kind = GetKind(s1);
+				c.Pen.Color = TColor.clBlack;
+				c.Brush.Color = TColor.clBlack;
+				c.Brush.Style = TBrushStyle.bsSolid;
+				switch (Kind)
+				{
+					case TChartKind.ckLine:
+					case TChartKind.ckStair:
+						MStyle = HitMarker(s1, ref n);
+						for (int p = FRightVP; p >= FLeftVP && !result; p --)
+						{
+							SCMisc.Unit.DrawMarker(c, Borland.Vcl.Types.Unit.Point(FXPos[p], sdGetDraw(s1, p, 1) - k), MStyle, n, true);
+							result = FMB_IsBlack(APoint.X, APoint.Y);
+							ASArea.Point = p;
+						}
+						c.Pen.Width = get_PenWidth(s1) + 2;
+						for (int p = FRightVP; p > FLeftVP && !result; p --)
+						{
+							y1 = sdGetDraw(s1, p - 1, 1) - k;
+							y2 = sdGetDraw(s1, p, 1) - k;
+							if (Kind == TChartKind.ckStair)
+								y2 = y1;
+							if (Chart3D)
+								SCMisc.Unit.Line3D(c, FXPos[p - 1], y1, FXPos[p], y2, FBDepth, TColor.clBlack, TColor.clBlack, false);
+							else
+								SCMain.Unit.Line2D(c, FXPos[p - 1], y1, FXPos[p], y2);
+							if (Kind == TChartKind.ckStair)
+								if (Chart3D)
+									SCMisc.Unit.Line3D(c, FXPos[p], y1, FXPos[p], sdGetDraw(s1, p, 1) - k, FBDepth, TColor.clBlack, TColor.clBlack, false);
+								else
+									SCMain.Unit.Line2D(c, FXPos[p], y1, FXPos[p], sdGetDraw(s1, p, 1) - k);
+							result = FMB_IsBlack(APoint.X, APoint.Y) && GetPOnPoint(APoint) > 0;
+							ASArea.Point = GetPOnPoint(APoint);
+						}
+						c.Pen.Width = 1;
+						if (result)
+							ASArea.Series = s1;
+						break;
+					case TChartKind.ckArea:
+					case TChartKind.ckSArea:
+					case TChartKind.ckS100Area:
+						result = DrawArea(c, s1, s2, k, SCMain.TCMode.cmCalcSArea, APoint, ref ASArea);
+						break;
+					case TChartKind.ckBar:
+					case TChartKind.ckSBar:
+					case TChartKind.ckS100Bar:
+						result = DrawBar(c, row, SCMain.TCMode.cmCalcSArea, APoint, ref ASArea);
+						break;
+					case TChartKind.ckCBar:
+					case TChartKind.ckCSBar:
+					case TChartKind.ckCS100Bar:
+						result = DrawCBar(c, row, k, SCMain.TCMode.cmCalcSArea, APoint, ref ASArea);
+						break;
+					default:
+						result = DrawPrice(c, s1, k, SCMain.TCMode.cmCalcSArea, APoint, ref ASArea);
+						break;
+				}
+			}
+			if (!result)
+				ASArea.Point = 0;
+			CalcXPos(1);
+			return result;
+		}
+		/// <summary>
+		/// Lines of the hint, joined by &lt;br&gt;: series label, point label, value (high and low
+		/// for the price kinds, open and close with hoOpenClose), stacked total, percentage and
+		/// stacked percentage.
+		/// </summary>
+		protected internal override string DefaultHint(SCMain.TSArea ASArea)
+		{
+			string result = "", Text = "";
+			float Sum = 0, Value = 0;
+			int s1 = 0, s2 = 0;
+			bool Positive = false;
+			TChartKind Kind = GetKind(ASArea.Series);
+			TYAxis Axis = GetYAxis(ASArea.Series);
+			if ((FHintOptions & THintOptions.hoSeries) != 0)
+			{
+				Text = get_SeriesLabels(ASArea.Series);
+				if (!string.IsNullOrEmpty(Text))
+					result = Text + "<br>";
+			}
+			if ((FHintOptions & THintOptions.hoPoint) != 0)
+			{
+				Text = get_PointLabels(ASArea.Point);
+				if (!string.IsNullOrEmpty(Text))
+					result = result + Text + "<br>";
+			}
+			if (Kind >= TChartKind.ckHL && Kind <= TChartKind.ckCStick)
+			{
+				if ((FHintOptions & THintOptions.hoValue) != 0)
+					result = result + "H: " + ValueLabelF(Axis, sdGetValue(ASArea.Series, ASArea.Point, 1)) + "<br>L: " + ValueLabelF(Axis, sdGetValue(ASArea.Series, ASArea.Point, 2)) + "<br>";
+				if ((FHintOptions & THintOptions.hoOpenClose) != 0 && Kind != TChartKind.ckHL)
+				{
+					if (Kind != TChartKind.ckHLC)
+						result = result + "O: " + ValueLabelF(Axis, sdGetValue(ASArea.Series, ASArea.Point, 3)) + "<br>";
+					result = result + "C: " + ValueLabelF(Axis, sdGetValue(ASArea.Series, ASArea.Point, Unit.NData[(byte) Kind])) + "<br>";
+				}
+			}
+			else
+			{
+				Text = "";
+				if ((FHintOptions & THintOptions.hoValue) != 0)
+					Text = ValueLabelF(Axis, sdGetValue(ASArea.Series, ASArea.Point, 1));
+				// The stacked total runs from the first series of the stack to this one: in order
+				// for areas (absolute in 3D), over the values of this one's sign for bars, as
+				// they are drawn.
+				if (Kind >= TChartKind.ckSArea && (FHintOptions & THintOptions.hoStackedValue) != 0)
+				{
+					GetSeriesOnGroup(GetGroup(ASArea.Series), ref s1, ref s2);
+					Positive = sdGetValue(ASArea.Series, ASArea.Point, 1) >= 0;
+					Sum = 0;
+					for (int s = s1; s <= ASArea.Series; s ++)
+					{
+						Value = sdGetValue(s, ASArea.Point, 1);
+						if (Kind == TChartKind.ckSArea || Kind == TChartKind.ckS100Area)
+							Sum = Sum + (Chart3D ? (float) Math.Abs(Value) : Value);
+						else if (Value >= 0 == Positive)
+							Sum = Sum + Value;
+					}
+					if (Text.Length > 0)
+						Text = Text + " ";
+					Text = Text + "(" + ValueLabelF(Axis, Sum) + ")";
+				}
+				if (Text.Length > 0)
+					result = result + Text + "<br>";
+				if (Kind >= TChartKind.ckS100Area)
+				{
+					Text = "";
+					if ((FHintOptions & THintOptions.hoPercent) != 0)
+						Text = SCMain.Unit.PercentLabelF(sdGetPercent(ASArea.Series, ASArea.Point), false);
+					if ((FHintOptions & THintOptions.hoStackedPercent) != 0)
+					{
+						GetSeriesOnGroup(GetGroup(ASArea.Series), ref s1, ref s2);
+						Sum = 0;
+						for (int s = s1; s <= ASArea.Series; s ++)
+							Sum = Sum + sdGetPercent(s, ASArea.Point);
+						if (Text.Length > 0)
+							Text = Text + " ";
+						Text = Text + SCMain.Unit.PercentLabelF(Sum, true);
+					}
+					if (Text.Length > 0)
+						result = result + Text + "<br>";
+				}
+			}
+			if (result.Length > 0)
+				result = result.Substring(0, result.Length - 4);
+			return result;
+		}
+		/// <summary>
+		/// With hoFocus, the legend focus and then the element outlined with the inverting pen:
+		/// the bar's outline, the line's marker, the area's shape or the price point, so that a
+		/// second call takes it away.
+		/// </summary>
+		protected internal override void DrawFocus(TCanvas c, ref SCMain.TSArea ASArea, bool Show)
+		{
+			int s1 = 0, s2 = 0, k = 0, n = 0;
+			TChartKind Kind;
+			if ((FHintOptions & THintOptions.hoFocus) != 0)
+			{
+				DrawLegendFocus(c, ref ASArea, false);
+				if (ASArea.Series > 0 && ASArea.Point > 0)
+				{
+					k = CalcXPos(GetRow(ASArea.Series));
+					Kind = GetKind(ASArea.Series);
+					c.Pen.Mode = TPenMode.pmNot;
+					c.Pen.Width = 1;
+					c.Brush.Style = TBrushStyle.bsClear;
+					switch (Kind)
+					{
+						case TChartKind.ckLine:
+						case TChartKind.ckStair:
+							SCMisc.Unit.DrawMarker(c, Borland.Vcl.Types.Unit.Point(FXPos[ASArea.Point], sdGetDraw(ASArea.Series, ASArea.Point, 1) - k), HitMarker(ASArea.Series, ref n), n + 2, false);
+							break;
+						case TChartKind.ckArea:
+						case TChartKind.ckSArea:
+						case TChartKind.ckS100Area:
+							GetSeriesOnGroup(GetGroup(ASArea.Series), ref s1, ref s2);
+							DrawArea(c, s1, s2, k, SCMain.TCMode.cmDrawSArea, Borland.Vcl.Types.Unit.Point(0, 0), ref ASArea);
+							break;
+						case TChartKind.ckHL:
+						case TChartKind.ckHLC:
+						case TChartKind.ckHLOC:
+						case TChartKind.ckCStick:
+							DrawPrice(c, ASArea.Series, k, SCMain.TCMode.cmDrawSArea, Borland.Vcl.Types.Unit.Point(0, 0), ref ASArea);
+							break;
+						default:
+							DrawBar(c, 0, SCMain.TCMode.cmDrawSArea, Borland.Vcl.Types.Unit.Point(0, 0), ref ASArea);
+							break;
+					}
+					c.Pen.Mode = TPenMode.pmCopy;
+					c.Brush.Style = TBrushStyle.bsSolid;
+					CalcXPos(1);
+				}
 			}
 		}
 		/// <summary>
@@ -1247,7 +1995,7 @@ namespace SCChart
 			}
 			else
 			{
-				if ((FOptions & TCOptions.coNoFrame) == 0)
+				if ((FOptions & TCOptions.coHideWall) == 0)
 				{
 					c.Brush.Style = TBrushStyle.bsSolid;
 					c.Brush.Color = FWallColor; 
@@ -1372,7 +2120,7 @@ namespace SCChart
 					{
 						// The first and last lines fall on the frame, so only the inner lines are
 						// drawn as grid.
-						if ((FY1Axis & SCMisc.TAxisOptions.aoGrid) != 0 && (FOptions & TCOptions.coNoFrame) == 0 && l > 0 && l < n)
+						if ((FY1Axis & SCMisc.TAxisOptions.aoGrid) != 0 && (FOptions & TCOptions.coHideWall) == 0 && l > 0 && l < n)
 						{
 							c.Pen.Color = FY1GridColor;
 							SCMain.Unit.Line2D(c, FRPlot.Right + FDepth, Y - FDepth, FRPlot.Left + FDepth, Y - FDepth);
@@ -1424,7 +2172,7 @@ namespace SCChart
 					}
 					else
 					{
-						if ((FY2Axis & SCMisc.TAxisOptions.aoGrid) != 0 && (FOptions & TCOptions.coNoFrame) == 0 && l > 0 && l < n)
+						if ((FY2Axis & SCMisc.TAxisOptions.aoGrid) != 0 && (FOptions & TCOptions.coHideWall) == 0 && l > 0 && l < n)
 						{
 							c.Pen.Color = FY2GridColor;
 							SCMain.Unit.Line2D(c, FRPlot.Right + FDepth, Y - FDepth, FRPlot.Left + FDepth, Y - FDepth);
@@ -1823,8 +2571,8 @@ namespace SCChart
 		protected internal void NewSeries(TChartKind AKind, TYAxis AYAxis, TColor AColor, string ALabel)
 		{
 			// A series gets as many value slots as its kind needs and six attribute slots; the
-			// last flag is set only for HLC, HLOC and candlestick series.
-			sdNewSeries(Unit.NData[(byte) (int) AKind], 6, (bool) true, AKind == TChartKind.ckHLC || AKind == TChartKind.ckHLOC || AKind == TChartKind.ckCStick);
+			// last flag is set only for the 100 % kinds, which read percentages.
+			sdNewSeries(Unit.NData[(byte) (int) AKind], 6, (bool) true, AKind == TChartKind.ckS100Area || AKind == TChartKind.ckS100Bar || AKind == TChartKind.ckCS100Bar);
 			sdSetKind(NSeries, (int) (int) AKind);
 			sdSetAData(NSeries, 1, (int) (int) AYAxis);
 			// The defaults here are a plain bar, marker style 1, marker size 3, pen width 1 and
