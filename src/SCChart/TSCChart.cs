@@ -1922,14 +1922,18 @@ namespace SCChart
 				s = l / (FNVP << 1); 
 				/*unchecked*/l = l - (s << 1);
 				for (int p = 0; p <= FNVP - 1; p ++)
-					FXPos[p + FLeftVP] = FRPlot.Left + s + (int) Math.Round((double) p / (FNVP - 1) * l);
+					FXPos[p + FLeftVP] = FRPlot.Left + s + (int) Math.Round((double) p / Math.Max(FNVP - 1, 1) * l);
 				if (Chart3D)
 				{
 					for (int p = FLeftVP; p <= FRightVP; p ++)
 						FXPos[p] += result;
 				}
 				FCRow = ARow; 
-				FBWidth = FXPos[FLeftVP + 1] - FXPos[FLeftVP];
+				// One visible point has the whole width as its slot.
+				if (FNVP > 1)
+					FBWidth = FXPos[FLeftVP + 1] - FXPos[FLeftVP];
+				else
+					FBWidth = s << 1;
 			}
 			return result;
 		}
