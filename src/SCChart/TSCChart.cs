@@ -1360,6 +1360,11 @@ namespace SCChart
 				{
 					PosSum = 0;
 					NegSum = 0;
+					// Stacks stand on zero, so their axis holds it.
+					if (k >= TChartKind.ckSArea && AMin > 0)
+						AMin = 0;
+					if (k >= TChartKind.ckSArea && AMax < 0)
+						AMax = 0;
 					for (int s = s1; s <= s2; s ++)
 					{
 						for (int d = 1; d <= Unit.NData[(byte) k]; d ++)
@@ -1585,7 +1590,7 @@ namespace SCChart
 				{
 					result = true;
 					ASArea.Series = s;
-					ASArea.Point = GetPOnPoint(P);
+					ASArea.Point = NearPoint(P);
 					break;
 				}
 			}
@@ -1679,6 +1684,22 @@ namespace SCChart
 			return result;
 		}
 		/// <summary>
+		/// The point whose slot holds P.X (GetPOnPoint), or on a slot's edge the nearest visible
+		/// one.
+		/// </summary>
+		protected internal int NearPoint(TPoint P)
+		{
+			int result = GetPOnPoint(P);
+			if (result == 0)
+			{
+				result = FLeftVP;
+				for (int p = FLeftVP + 1; p <= FRightVP; p ++)
+					if (Math.Abs(P.X - FXPos[p]) < Math.Abs(P.X - FXPos[result]))
+						result = p;
+			}
+			return result;
+		}
+		/// <summary>
 		/// The marker of a line series used for hit tests and focus: its own style in 2D, a
 		/// square where it has none or in 3D, at least 3 pixels.
 		/// </summary>
@@ -1735,8 +1756,8 @@ namespace SCChart
 									SCMisc.Unit.Line3D(c, FXPos[p], y1, FXPos[p], sdGetDraw(s1, p, 1) - k, FBDepth, TColor.clBlack, TColor.clBlack, false);
 								else
 									SCMain.Unit.Line2D(c, FXPos[p], y1, FXPos[p], sdGetDraw(s1, p, 1) - k);
-							result = FMB_IsBlack(APoint.X, APoint.Y) && GetPOnPoint(APoint) > 0;
-							ASArea.Point = GetPOnPoint(APoint);
+							result = FMB_IsBlack(APoint.X, APoint.Y);
+							ASArea.Point = NearPoint(APoint);
 						}
 						c.Pen.Width = 1;
 						if (result)
