@@ -77,9 +77,15 @@ namespace Borland.Vcl.Controls
 			if (AOwner != null && (TComponentHelper.get_ComponentState(AOwner) & TComponentState.csDesigning) != 0)
 				TComponentHelper.SetDesigning(this, true);
 			Owner = AOwner;
+			if (AOwner is TControl) ((TControl)AOwner).FComponents.Add(this);
 		}
 
+		readonly System.Collections.Generic.List<Component> FComponents = new System.Collections.Generic.List<Component>();
+
 		public Component Owner { get; private set; }
+		/// <summary>The components this one owns, as the VCL's TComponent lists them.</summary>
+		public int ComponentCount { get { return FComponents.Count; } }
+		public Component get_Components(int Index) { return FComponents[Index]; }
 		public int Left { get { return FLeft; } set { SetBounds(value, FTop, FWidth, FHeight); } }
 		public int Top { get { return FTop; } set { SetBounds(FLeft, value, FWidth, FHeight); } }
 		public int Width { get { return FWidth; } set { SetBounds(FLeft, FTop, value, FHeight); } }
@@ -163,6 +169,7 @@ namespace Borland.Vcl.Controls
 		public void Free()
 		{
 			Destroy();
+			if (Owner is TControl) ((TControl)Owner).FComponents.Remove(this);
 			Dispose();
 		}
 
