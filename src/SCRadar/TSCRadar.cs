@@ -744,7 +744,9 @@ namespace SCRadar
 						else
 						{
 							c.Pen.Width = this.sdGetAData(SN, 3) * this.FFontScale;
+							c.Pen.Style = this.get_PenStyle(SN);
 							c.Polyline(LPoints);
+							c.Pen.Style = Borland.Vcl.Graphics.TPenStyle.psSolid;
 							
 							for (k = 1; k <= this.NPoint; k++)
 								SCMisc.Unit.DrawMarker(c, LPoints[k - 1], MSt, MSi, true);

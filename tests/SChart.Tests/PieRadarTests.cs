@@ -164,6 +164,17 @@ namespace SChart.Tests
 			Assert.Equal(filled, r.PtInChart(cx + 3, cy - radius / 6, ref sa) && sa.Series == 1);
 		}
 
+		[Fact]
+		public void RadarPenStyleAndWidthShapeTheOutline()
+		{
+			var r = Radar(TRKind.ckRadar, false);
+			int solid = Find(Render(r), TColor.clRed).N;
+			r.set_PenStyle(1, TPenStyle.psDash);
+			int dashed = Find(Render(r), TColor.clRed).N;
+			r.set_PenWidth(1, 3);
+			Assert.True(dashed < solid * 0.9 && Find(Render(r), TColor.clRed).N > dashed * 2);
+		}
+
 		[Theory]
 		[InlineData(TLegendAlignment.laLeft, true)]
 		[InlineData(TLegendAlignment.laRight, false)]
