@@ -122,7 +122,6 @@ namespace Borland.Vcl.Classes
 		}
 		/// <summary>Drops the nil items.</summary>
 		public void Pack() { FItems.RemoveAll(delegate(object O) { return O == null; }); }
-		public void Free() { FItems.Clear(); }
 	}
 
 	public class TStringList
@@ -134,7 +133,6 @@ namespace Borland.Vcl.Classes
 		public void Delete(int Index) { FItems.RemoveAt(Index); }
 		public string get_Strings(int Index) { return FItems[Index]; }
 		public void set_Strings(int Index, string S) { FItems[Index] = S; }
-		public void Free() { FItems.Clear(); }
 	}
 
 	public class Unit

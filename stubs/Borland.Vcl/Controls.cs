@@ -166,11 +166,10 @@ namespace Borland.Vcl.Controls
 
 		public virtual void Destroy() { }
 
-		public void Free()
+		protected override void Dispose(bool Disposing)
 		{
-			Destroy();
 			if (Owner is TControl) ((TControl)Owner).FComponents.Remove(this);
-			Dispose();
+			base.Dispose(Disposing);
 		}
 
 		protected internal virtual void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)

@@ -136,7 +136,6 @@ namespace Borland.Vcl.Graphics
 			return L;
 		}
 
-		public void Free() { Dispose(); }
 		public void Dispose() { }
 	}
 
@@ -156,12 +155,14 @@ namespace Borland.Vcl.Graphics
 			lock (Faces)
 				if (!Faces.TryGetValue(Key, out T))
 				{
-					T = SKTypeface.FromFamilyName(LF.lfFaceName, Bold ? SKFontStyleWeight.Bold : SKFontStyleWeight.Normal,
-						SKFontStyleWidth.Normal, Italic ? SKFontStyleSlant.Italic : SKFontStyleSlant.Upright) ?? SKTypeface.Default;
+					SKFontStyle Style = new SKFontStyle(Bold ? SKFontStyleWeight.Bold : SKFontStyleWeight.Normal,
+						SKFontStyleWidth.Normal, Italic ? SKFontStyleSlant.Italic : SKFontStyleSlant.Upright);
+					// A face the machine lacks falls back to its default sans face, in the same weight and slant.
+					T = SKFontManager.Default.MatchFamily(LF.lfFaceName, Style) ?? SKFontManager.Default.MatchFamily("sans-serif", Style) ?? SKTypeface.Default;
 					Faces[Key] = T;
 				}
 			SKFont F = new SKFont(T, Math.Max(Math.Abs(LF.lfHeight), 1));
-			F.Edging = SKFontEdging.Antialias;
+			F.Edging = SKFontEdging.Alias;
 			return F;
 		}
 
@@ -192,7 +193,6 @@ namespace Borland.Vcl.Graphics
 		public abstract int Height { get; set; }
 		internal abstract void DrawOn(SKCanvas C, int X, int Y);
 		public abstract void SaveToFile(string FileName);
-		public void Free() { Dispose(); }
 		public virtual void Dispose() { }
 	}
 
@@ -473,7 +473,6 @@ namespace Borland.Vcl.Graphics
 			SKCanvas C = Sk;
 			using (SKFont F = Spec.Font())
 			{
-				if (FBitmap != null && FBitmap.Monochrome) F.Edging = SKFontEdging.Alias;
 				SKFontMetrics M = F.Metrics;
 				int Ascent = (int)Math.Ceiling(-M.Ascent), Height = Ascent + (int)Math.Ceiling(M.Descent);
 				float W = F.MeasureText(Text);
@@ -483,7 +482,7 @@ namespace Borland.Vcl.Graphics
 				if (Spec.LF.lfEscapement != 0) C.RotateDegrees(-Spec.LF.lfEscapement / 10f);
 				if (Brush.Style != TBrushStyle.bsClear)
 					using (SKPaint P = FillPaint()) C.DrawRect(new SKRect(0, Base - Ascent, (float)Math.Round(W), Base - Ascent + Height), P);
-				using (SKPaint P = new SKPaint { Color = Unit.ToSk(Font.Color), IsAntialias = F.Edging != SKFontEdging.Alias })
+				using (SKPaint P = new SKPaint { Color = Unit.ToSk(Font.Color), IsAntialias = false })
 				{
 					C.DrawText(Text, 0, Base, SKTextAlign.Left, F, P);
 					float Thick = Math.Max(1, F.Size / 14);
@@ -517,7 +516,6 @@ namespace Borland.Vcl.Graphics
 			return FBitmap.PixelAt(X, Y);
 		}
 
-		public virtual void Free() { Dispose(); }
 		public virtual void Dispose()
 		{
 			if (FSk != null && FBitmap != null) { FSk.Dispose(); FSk = null; }
