@@ -65,13 +65,13 @@ namespace SCRadar
 				{
 					
 					for (LI = 1; LI <= this.NSeries; LI++)
-						sdReAllocData(LI, 1, 4, true, false);
+						sdReAllocData(LI, 1, 5, true, false);
 				}
 				if (Value == TRKind.ckS100Radar)
 				{
 					
 					for (LI = 1; LI <= this.NSeries; LI++)
-						sdReAllocData(LI, 1, 4, true, true);
+						sdReAllocData(LI, 1, 5, true, true);
 				}
 				this.FKind = Value;
 				this.CUpdate(TCStatus.csCalcAll);
@@ -744,7 +744,9 @@ namespace SCRadar
 						else
 						{
 							c.Pen.Width = this.sdGetAData(SN, 3) * this.FFontScale;
+							c.Pen.Style = this.get_PenStyle(SN);
 							c.Polyline(LPoints);
+							c.Pen.Style = Borland.Vcl.Graphics.TPenStyle.psSolid;
 							
 							for (k = 1; k <= this.NPoint; k++)
 								SCMisc.Unit.DrawMarker(c, LPoints[k - 1], MSt, MSi, true);
