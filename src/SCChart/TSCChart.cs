@@ -1155,7 +1155,10 @@ namespace SCChart
 			}
 			// The same mapping as CalcChartData, then lifted by the 3D offset of the series' row.
 			if (dLog > 0)
-				AYValue = SCMain.Unit.Log((float) Math.Abs(AYValue), dLog);
+				if (AYValue == 0)
+					AYValue = Min;
+				else
+					AYValue = SCMain.Unit.Log((float) Math.Abs(AYValue), dLog);
 			Scale = FPlotHeight / Scale;
 			result = FRPlot.Bottom - (int) Math.Round((double) ((AYValue - Min) * Scale)) - CalcXPos(GetRow(ASeries));
 			CalcXPos(1);

@@ -123,7 +123,8 @@ public class ChartTests
 	[Fact]
 	public void PriceKindsDrawCandlesAndLines()
 	{
-		TSCChart c = New(false, 2, TChartKind.ckCStick, TChartKind.ckHLOC);
+		TSCChart c = New(false, 2, TChartKind.ckCStick, TChartKind.ckLine);
+		c[2] = TChartKind.ckHLOC;
 		c.set_DataHLOC(1, 1, SCChart.Unit.HLOC(50, 10, 20, 40));
 		c.set_DataHLOC(1, 2, SCChart.Unit.HLOC(50, 10, 40, 20));
 		c.set_DataHLOC(2, 1, SCChart.Unit.HLOC(90, 70, 75, 85));
@@ -192,7 +193,7 @@ public class ChartTests
 	public void LogAxisSpacesPowersEvenly()
 	{
 		TSCChart c = New(false, 4, TChartKind.ckLine);
-		Fill(c, 1, 1, 50, 300, 5000);
+		Fill(c, 1, 3, 50, 300, 5000);
 		c.YLeftLogBase = 10;
 		c.YLeftLogBase = 0.5f;
 		Assert.Equal(10f, c.YLeftLogBase);
@@ -201,6 +202,11 @@ public class ChartTests
 		Assert.True(d > 0);
 		Assert.InRange(Y(c, 1, 10) - Y(c, 1, 100), d - 1, d + 1);
 		Assert.InRange(Y(c, 1, 1000) - Y(c, 1, 10000), d - 1, d + 1);
+		// A zero starts the axis at the base's power 0.
+		c.set_DataValues(1, 1, 0);
+		Render(c);
+		Assert.Equal(Y(c, 1, 1), Y(c, 1, 0));
+		Assert.InRange(Y(c, 1, 1) - Y(c, 1, 10), d - 1, d + 1);
 	}
 
 	[Fact]
