@@ -1378,7 +1378,7 @@ namespace SCChart
 								v = sdGetValue(s, p, d);
 							if (v == Unit.OValue || v == Unit.NValue)
 								continue;
-							if (ALog > 0 || k >= TChartKind.ckSArea && Chart3D && (k == TChartKind.ckSArea || k == TChartKind.ckS100Area))
+							if (ALog > 0 || Chart3D && (k == TChartKind.ckSArea || k == TChartKind.ckS100Area))
 								v = (float) Math.Abs(v);
 							// Area stacks add up in order (StackSeriesValues); bar stacks add
 							// positive and negative values apart (StackPosNegValues).
