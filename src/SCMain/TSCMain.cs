@@ -1228,6 +1228,7 @@ namespace SCMain
 			{
 				RemoveHint();
 				DrawFocus(Canvas, ref FSArea, false);
+				FTempHintOff = true;
 			}
 			Unit.ClearSArea(ref FSArea);
 		}

@@ -218,6 +218,11 @@ namespace SChart.Tests
 			pie.set_DataValues(1, 1, 50);
 			Move(pie, Spot(pie, 2, 1));
 			Assert.Equal(1, calls);
+			Move(pie, Spot(pie, 2, 1));
+			Assert.Equal(2, calls);
+			pie.Perform(CM_MOUSELEAVE, 0, 0);
+			Move(pie, Spot(pie, 3, 1));
+			Assert.Equal(2, calls);
 		}
 
 		[Fact]
