@@ -163,7 +163,8 @@ namespace Borland.Vcl.SysUtils
 		/// <summary>
 		/// Delphi's FormatFloat: up to three sections (positive;negative;zero), the placeholders 0 and
 		/// #, the point, the thousands comma, E+ E- e+ e- exponents and quoted literals. An exponent
-		/// format keeps as many mantissa digits as it has placeholders before the E.
+		/// format keeps as many mantissa digits as it has placeholders before the E (0 gives "00E+0"
+		/// for "##E+0").
 		/// </summary>
 		public static string FormatFloat(string AFormat, double Value)
 		{
@@ -214,7 +215,8 @@ namespace Borland.Vcl.SysUtils
 				int Shown = V == 0 ? 0 : Exp10 - (Math.Max(IntDigits, 1) - 1);
 				IntText = D.Substring(0, Math.Min(Math.Max(IntDigits, 1), D.Length));
 				FracText = D.Substring(IntText.Length);
-				if (V == 0) IntText = "0";
+				// The mantissa's placeholders all stand for digits: 0 fills them with zeros.
+				if (V == 0) IntText = new string('0', Math.Max(IntDigits, 1));
 				char Sign = P[EPos + 1];
 				int ExpMin = P.Length - EPos - 2;
 				ExpText = P[EPos] + (Shown < 0 ? "-" : (Sign == '+' ? "+" : "")) + Math.Abs(Shown).ToString(Inv).PadLeft(ExpMin, '0');

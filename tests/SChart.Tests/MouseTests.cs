@@ -243,6 +243,18 @@ namespace SChart.Tests
 			Assert.False(SCMain.Unit.CompareSArea(a, b));
 		}
 
+		[Fact]
+		public void ChartsWithoutDataPaint()
+		{
+			foreach (var c in new TSCMain[] { new PieComponent(null), new TSCRadar(null), new SCChart.TSCChart(null) })
+			{
+				int draws = 0;
+				c.OnAfterDraw += s => draws++;
+				c.Repaint();
+				Assert.Equal(1, draws);
+			}
+		}
+
 		[Theory]
 		[InlineData(TAntiAlias.aaNone)]
 		[InlineData(TAntiAlias.aaLo)]
