@@ -96,7 +96,7 @@ namespace SCChart
 		{
 			if (GetKind(ASeries) != Value)
 			{
-				sdReAllocData(ASeries, Unit.NData[(byte) Value], 6, (bool) true, Value == TChartKind.ckS100Area || Value == TChartKind.ckS100Bar || Value == TChartKind.ckCS100Bar);
+				sdReAllocData(ASeries, Unit.NData[(byte) Value], 6, (bool) true, Value >= TChartKind.ckS100Area);
 				sdSetKind(ASeries, (int) Value);
 				CUpdate(SCMain.TCStatus.csCalcAll);
 			}
@@ -2600,7 +2600,7 @@ namespace SCChart
 		{
 			// A series gets as many value slots as its kind needs and six attribute slots; the
 			// last flag is set only for the 100 % kinds, which read percentages.
-			sdNewSeries(Unit.NData[(byte) (int) AKind], 6, (bool) true, AKind == TChartKind.ckS100Area || AKind == TChartKind.ckS100Bar || AKind == TChartKind.ckCS100Bar);
+			sdNewSeries(Unit.NData[(byte) (int) AKind], 6, (bool) true, AKind >= TChartKind.ckS100Area);
 			sdSetKind(NSeries, (int) (int) AKind);
 			sdSetAData(NSeries, 1, (int) (int) AYAxis);
 			// The defaults here are a plain bar, marker style 1, marker size 3, pen width 1 and

@@ -56,8 +56,6 @@ namespace Borland.Vcl.Graphics
 		public const TColor clBlue = TColor.clBlue;
 		public const TColor clBtnFace = TColor.clBtnFace;
 		public const TColor clBtnShadow = TColor.clBtnShadow;
-		public const TColor clWhite = TColor.clWhite;
-		public const TColor clBlack = TColor.clBlack;
 
 		/// <summary>Turns a system colour into its Windows classic value; other colours stay as they are.</summary>
 		public static int ColorToRGB(TColor Color)
