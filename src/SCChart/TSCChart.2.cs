@@ -100,7 +100,7 @@ namespace SCChart
 			else
 			{
 				Info.Canvas.Pen.Style = Self.get_PenStyle(Info.SeriesTotal); 
-				Info.Canvas.Pen.Width = Self.get_PenWidth(Info.SeriesTotal); 
+				Info.Canvas.Pen.Width = Self.get_PenWidth(Info.SeriesTotal) * Self.FFontScale; 
 				Info.Canvas.Pen.Color = Info.hColor;
 				Info.Canvas.MoveTo(Self.FXPos[l], Info.BarTop);
 			}
@@ -163,7 +163,8 @@ namespace SCChart
 			}
 		}
 		/// <summary>
-		/// Value slots 1 to 4 are high, low, open and close. HLC draws the close tick to the right;
+		/// Value slots 1 to 4 are high, low, open and close; HLC has no open and keeps its close in
+		/// slot 3. HLC draws the close tick to the right;
 		/// HLOC draws open to the left and close to the right.
 		/// </summary>
 		private static void DrawOhlcPoint([In] TSCChart Self, [In] ref ColumnDrawInfo Info, int ASeries, int APoint)
@@ -171,7 +172,7 @@ namespace SCChart
 			if (Info.Kind != TChartKind.ckCStick)
 			{
 				// The thick high-low bar is inset by one pixel at each end.
-				Info.Canvas.Pen.Width = 3;
+				Info.Canvas.Pen.Width = 3 * Self.FFontScale;
 				SCMain.Unit.Line2D(Info.Canvas, Self.FXPos[APoint], Self.sdGetDraw(ASeries, APoint, 1) - Info.BaseY + 1, 
 				    Self.FXPos[APoint], Self.sdGetDraw(ASeries, APoint, 2) - Info.BaseY - 1);
 				Info.Canvas.Pen.Width = 1;

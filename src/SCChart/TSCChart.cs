@@ -392,8 +392,13 @@ namespace SCChart
 		{
 			sdSetValue(ASeries, APoint, 1, Value.High);
 			sdSetValue(ASeries, APoint, 2, Value.Low);
-			sdSetValue(ASeries, APoint, 3, Value.Open);
-			sdSetValue(ASeries, APoint, 4, Value.Close);
+			if (GetKind(ASeries) == TChartKind.ckHLC)
+				sdSetValue(ASeries, APoint, 3, Value.Close);
+			else
+			{
+				sdSetValue(ASeries, APoint, 3, Value.Open);
+				sdSetValue(ASeries, APoint, 4, Value.Close);
+			}
 			CUpdate(SCMain.TCStatus.csCalcAll);
 		}
 		internal THLOC GetDataHLOC(int ASeries, int APoint)
@@ -401,8 +406,13 @@ namespace SCChart
 			THLOC Result = default(THLOC);
 			Result.High = sdGetValue(ASeries, APoint, 1);
 			Result.Low = sdGetValue(ASeries, APoint, 2);
-			Result.Open = sdGetValue(ASeries, APoint, 3);
-			Result.Close = sdGetValue(ASeries, APoint, 4);
+			if (GetKind(ASeries) == TChartKind.ckHLC)
+				Result.Close = sdGetValue(ASeries, APoint, 3);
+			else
+			{
+				Result.Open = sdGetValue(ASeries, APoint, 3);
+				Result.Close = sdGetValue(ASeries, APoint, 4);
+			}
 			return Result;
 		}
 		[SpecialName]

@@ -959,6 +959,8 @@ public partial class TSCHBar: TSCMain
     
     // 各 series の値の要素数を調べる。
     CalcRow();
+    if (NSeries == 0)
+      return;
     
     // set maximum and minimum values
     CalcMinMax();
@@ -1204,6 +1206,8 @@ public partial class TSCHBar: TSCMain
   protected internal override void DrawChart(TCanvas ACanvas, Boolean DrawText)
   {
     TSArea ASArea = default(TSArea);
+    if (NSeries == 0)
+      return;
     // background
     DrawBackground(ACanvas, DrawText);
     if (DrawText)

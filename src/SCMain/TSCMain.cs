@@ -1316,11 +1316,11 @@ namespace SCMain
 			if (FMB == null)
 			{
 				FMB = new TBitmap();
-				FMB.Width = Width;
-				FMB.Height = Height;
 				FMB.Monochrome = true;
 				FMB.Canvas.Pen.Color = TColor.clBlack;
 			}
+			FMB.Width = Width;
+			FMB.Height = Height;
 			FMB.Canvas.Brush.Style = TBrushStyle.bsSolid;
 			FMB.Canvas.Brush.Color = TColor.clWhite;
 			FMB.Canvas.FillRect(ClientRect);

@@ -481,7 +481,7 @@ namespace SCPie {
               c.Brush.Color = sdGetColor(i1);
               // Zero-percent wedges are skipped, because equal end points would paint a full
               // ellipse in that colour.
-              if (pts.X != pte.X || pts.Y != pte.Y)
+              if (p != 0 && (pts.X != pte.X || pts.Y != pte.Y))
                  c.Pie(R.Left, R.Top, R.Right, R.Bottom, pte.X, pte.Y, pts.X, pts.Y);
               pts = pte; }
         }
@@ -761,6 +761,9 @@ namespace SCPie {
                 pe = Slice.pointE;
                 Slice.pointE.X += State.PieCenter.X;
                 Slice.pointE.Y += State.PieCenter.Y; }
+              // A slice thinner than a pixel has coincident end points, which would paint a full
+              // ellipse too.
+              if (Slice.pointS.X == Slice.pointE.X && Slice.pointS.Y == Slice.pointE.Y) return;
               if (Draw3D)
               { if (Slice.Mode == SCMain.TCMode.cmDraw) State.Canvas.Brush.Color = SCMain.Unit.GetShadowColor(BColor);
                 State.Canvas.Pen.Color = State.Canvas.Brush.Color;

@@ -519,7 +519,8 @@ namespace SCRadar
 			{
 				if (this.Kind == TRKind.ckSRadar)
 				{
-					this.FMax = 0f;
+					if (!this.FYInit.Enabled)
+						this.FMax = 0f;
 					
 					for (PointNum = 1; PointNum <= this.NPoint; PointNum++)
 					{
@@ -569,7 +570,8 @@ namespace SCRadar
 		
 		/// <summary>
 		/// The non-text pass paints the wall circle. The text pass places point labels outside the
-		/// circle and writes one value label per ring along the upward spoke.
+		/// circle and, when the axis shows labels, writes one value label per ring along the upward
+		/// spoke.
 		/// </summary>
 		protected internal void DrawBackground(TCanvas c, bool DrawText)
 		{
@@ -620,7 +622,7 @@ namespace SCRadar
 				V += this.FDiv;
 				
 				int D = (int) (System.Math.Round((float) ((V - this.FMin) / this.FCScale) * this.FRadius, 0));
-				if (DrawText)
+				if (DrawText && (this.FAxis & TAxisOptions.aoVisible) != 0 && (this.FAxis & TAxisOptions.aoLabel) != 0)
 				{
 					c.TextOut(this.FCenter.X + W, this.FCenter.Y - D - W, this.ValueLabelF(V));
 				}

@@ -154,7 +154,12 @@ namespace Borland.Vcl.SysUtils
 		/// <summary>Reads a number or '*' (taken from the arguments); -1 when there is none.</summary>
 		static int ReadNumber(string F, ref int I, object[] Args, ref int ArgIndex)
 		{
-			if (I < F.Length && F[I] == '*') { I++; return Convert.ToInt32(Args[ArgIndex++], Inv); }
+			if (I < F.Length && F[I] == '*')
+			{
+				if (Args == null || ArgIndex >= Args.Length || !IsInteger(Args[ArgIndex])) throw Invalid(F, I);
+				I++;
+				return Convert.ToInt32(Args[ArgIndex++], Inv);
+			}
 			int Start = I;
 			while (I < F.Length && char.IsDigit(F[I])) I++;
 			return I > Start ? int.Parse(F.Substring(Start, I - Start), Inv) : -1;

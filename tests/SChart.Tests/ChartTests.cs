@@ -368,4 +368,38 @@ public class ChartTests
 			Assert.Equal(x < (x1 + x2) / 2 ? 1 : 2, p);
 		}
 	}
+
+	[Fact]
+	public void HlcKeepsItsCloseInTheThirdSlot()
+	{
+		TSCChart c = New(false, 2, TChartKind.ckHLC);
+		c.set_DataHLOC(1, 1, SCChart.Unit.HLOC(30, 20, 22, 28));
+		Assert.Equal(28f, c.get_DataHLOC(1, 1).Close);
+		Assert.Equal(C1, Px(Render(c), c.CalcXPoint(1, 1) + 4, Y(c, 1, 28)));
+	}
+
+	[Fact]
+	public void SmoothedLinesKeepTheirPenWidth()
+	{
+		TSCChart c = New(false, 2);
+		c.AddLineSeries(TYAxis.yaLeft, C1, "L", TMarkerStyle.msNone, 0, 3, TPenStyle.psSolid);
+		Fill(c, 1, 20, 20);
+		TBitmap b = new TBitmap();
+		c.CopyToBitmap(b, TAntiAlias.aaLo, 0, 0, -1);
+		int x = (c.CalcXPoint(1, 1) + c.CalcXPoint(1, 2)) / 2, y = Y(c, 1, 20), n = 0;
+		for (int d = -3; d <= 3; d++)
+			if (Px(b, x, y + d) == C1)
+				n++;
+		Assert.True(n >= 3);
+	}
+
+	[Fact]
+	public void AFormatWantingAMissingArgumentGivesAnEmptyLabel()
+	{
+		TSCChart c = New(false, 3, TChartKind.ckBar);
+		Fill(c, 1, 100, 20, 175);
+		c.ValueFormatLeft = "%.1f %*d";
+		Render(c);
+		Assert.Equal("S1<br>P1", Hover(c, c.CalcXPoint(1, 1), Y(c, 1, 50)));
+	}
 }

@@ -264,5 +264,14 @@ namespace SChart.Tests
 			Assert.Equal(TBarStyle.bsBar, c[7]);
 			Assert.Equal(12, Bars(c).Count);
 		}
+
+		[Fact]
+		public void WithoutSeriesTheChartPaintsBlank()
+		{
+			var c = Chart(new[] { new float[] { 30 } });
+			c.DeleteSeries(1);
+			Assert.Equal(0, Count(Render(c), Col[0]));
+			c.Repaint();
+		}
 	}
 }

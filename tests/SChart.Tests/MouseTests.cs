@@ -280,5 +280,16 @@ namespace SChart.Tests
 			r.CopyToBitmap(copy, aa, 0, 0, -1);
 			Assert.Equal(0, Diff(copy, Snap(r)));
 		}
+
+		[Fact]
+		public void HitsAreFoundAllOverAControlThatGrew()
+		{
+			var p = Pie();
+			Spot(p, 1, 1);
+			p.SetBounds(30, 20, 640, 440);
+			p.Repaint();
+			var a = new TSArea();
+			Assert.True(p.PtInChart(p.Width / 3, p.Height * 2 / 3, ref a) && a.Series == 3);
+		}
 	}
 }

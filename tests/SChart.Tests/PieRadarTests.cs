@@ -340,5 +340,54 @@ namespace SChart.Tests
 			Assert.Equal(3, r.NPoint);
 			Render(p);
 		}
+
+		[Fact]
+		public void ASliceThinnerThanAPixelPaintsNothing()
+		{
+			var p = Pie(12.345f, 1234.5f, 0.5f, 40);
+			p.Legend.Visible = false;
+			var bmp = Render(p);
+			Assert.True(Find(bmp, (TColor)0x00FF00).N < 10 && Find(bmp, (TColor)0x0000FF).N > 1000);
+		}
+
+		[Fact]
+		public void ADoughnutRingOfZerosIsNotPainted()
+		{
+			var p = Pie(10, 20);
+			p.Kind = TPieKind.ckDoughnut;
+			p.NPoint = 2;
+			p.Chart3D = false;
+			p.Legend.Visible = false;
+			var bmp = Render(p);
+			// Ring 1 only: series 2 has twice series 1's share.
+			Assert.InRange(Find(bmp, (TColor)0x0000FF).N, 1, Find(bmp, (TColor)0xFF0000).N * 2.5);
+		}
+
+		[Fact]
+		public void RadarValueLabelsFollowTheAxisOptions()
+		{
+			var r = Radar(TRKind.ckRadar, false);
+			r.ForeColor = TColor.clGray;
+			int labels = Find(Render(r), Dark, 20).N;
+			r.Axis = SCMisc.TAxisOptions.aoVisible | SCMisc.TAxisOptions.aoGrid;
+			Assert.True(labels > 20 && Find(Render(r), Dark, 20).N == 0);
+		}
+
+		[Fact]
+		public void StackedRadarHonoursYInit()
+		{
+			var r = Radar(TRKind.ckSRadar, false);
+			var yi = r.YInit;
+			yi.Enabled = true;
+			yi.Max = 150;
+			r.YInit = yi;
+			var wall = Find(Render(r), Yellow);
+			var (cx, cy) = Mid(wall);
+			float min = 0, max = 0;
+			SCMisc.Unit.MinMax(ref min, ref max, 0, 150);
+			TSArea sa = default;
+			Assert.True(r.PtInChart(cx, cy - (int)Math.Round(40 / max * (cy - wall.T)), ref sa));
+			Assert.Equal(2, sa.Series);
+		}
 	}
 }
