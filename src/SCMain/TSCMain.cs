@@ -621,6 +621,20 @@ namespace SCMain
 			}
 		}
 		/// <summary>
+		/// K is one text line height and J is half of it. L, equal to 1.5×J, is the gap between
+		/// legend rows. For example, a height of 16 gives K=16, J=8 and L=12, all doubled when
+		/// FFontScale is 2. CalcArea lays the legend out with them and DrawLegend draws it.
+		/// </summary>
+		private void CalcLegendUnits(TCanvas c, out int K, out int J, out int L)
+		{
+			K = c.TextHeight("Wg");
+			J = K / 2;
+			L = J + J / 2;
+			K = K * FFontScale;
+			J = J * FFontScale;
+			L = L * FFontScale;
+		}
+		/// <summary>
 		/// Takes caption and legend space out of ARect and leaves the remainder for the plot. It
 		/// also fills FRLegend, plus FLWidth and FLCol for the legend.
 		/// </summary>
@@ -647,15 +661,7 @@ namespace SCMain
 			}
 			if (FNSeries != 0)
 			{
-				// K is one text line height and J is half of it. L, equal to 1.5×J, is the gap
-				// between legend rows. For example, a height of 16 gives K=16, J=8 and L=12, all
-				// doubled when FFontScale is 2.
-				K = c.TextHeight("Wg");
-				J = K / 2;
-				L = J + J / 2;
-				K = K * FFontScale;
-				J = J * FFontScale;
-				L = L * FFontScale;
+				CalcLegendUnits(c, out K, out J, out L);
 				if (FLegend.Visible)
 				{
 					FLWidth = 0;
@@ -757,12 +763,7 @@ namespace SCMain
 			int I, J, K, L, X, Y, NCol;
 			string S;
 			TRect R;
-			K = c.TextHeight("Wg");
-			J = K / 2;
-			L = J + J / 2;
-			K = K * FFontScale;
-			J = J * FFontScale;
-			L = L * FFontScale;
+			CalcLegendUnits(c, out K, out J, out L);
 			if (FLegend.Alignment == TLegendAlignment.laLeft || FLegend.Alignment == TLegendAlignment.laRight)
 				NCol = 1;
 			else
