@@ -862,8 +862,6 @@ namespace SCChart
 		public SCMisc.TYInitValue YLeftInitValue
 		  {
 			 
-			// Assigning a new object neither hooks its OnChange handler nor triggers a
-			// recalculation, unlike the objects created in the constructor.
 			get
 			{
 				return FInit1;
@@ -872,6 +870,8 @@ namespace SCChart
 			set
 			{
 				FInit1 = value;
+				FInit1.set_OnChange(new TNotifyEvent(YInitValueChanged));
+				YInitValueChanged(this);
 			}
 		}
 		[Browsable(true)]
@@ -886,6 +886,8 @@ namespace SCChart
 			set
 			{
 				FInit2 = value;
+				FInit2.set_OnChange(new TNotifyEvent(YInitValueChanged));
+				YInitValueChanged(this);
 			}
 		}
 		[Browsable(true)]

@@ -496,13 +496,13 @@ namespace SCChart
                         w2 = w2 + p[2].X - p[0].X;
                         w = w2;
                         // Lines are fanned from the apex to each base point, from the far end back
-                        // to zero. w2 must be positive, or the division in the colour step fails
-                        // when w2=0.
+                        // to zero. A cone of no width (w2=0) divides by 1 in the colour step, so its
+                        // one line gets the colour of w = 0.
                         if (w >= 0)
                         {
                             do
                             {
-                                hh.Canvas.Pen.Color = SCMain.Unit.GetPalerColor(fColor, (int)System.Math.Round((double)w / w2 * 96));
+                                hh.Canvas.Pen.Color = SCMain.Unit.GetPalerColor(fColor, (int)System.Math.Round((double)w / System.Math.Max(w2, 1) * 96));
                                 SCMain.Unit.Line2D(hh.Canvas, p[1].X, p[1].Y, p4.X - w, p4.Y);
                                 w -= 1;
                             } while (w != -1);

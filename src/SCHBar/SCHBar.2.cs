@@ -126,10 +126,9 @@ namespace SCHBar
 						c.Polygon(P);
 					}
 				}
-
-				// Brush color is restored only on the fill path; a focus outline never changes it.
-				c.Brush.Color = iBrushColor;
 			}
+			// Brush color is restored on both paths, since it was set to fColor before either.
+			c.Brush.Color = iBrushColor;
 		}
 
 		/// <summary>

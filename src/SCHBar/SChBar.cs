@@ -265,6 +265,8 @@ public partial class TSCHBar: TSCMain
     set
     {
       FYInit = value;
+      FYInit.set_OnChange(InitValueChanged);
+      InitValueChanged(this);
     }
   }
 
@@ -1025,7 +1027,7 @@ public partial class TSCHBar: TSCMain
         // Y ラベルが回転して表示される時
         Space = 0;
         if (FDiv > 0.0f)
-          Value = FMax - FDiv;
+          Value = FMax + FDiv;
         else
           Value = FMin + FDiv;
         
@@ -1880,8 +1882,7 @@ public partial class TSCHBar: TSCMain
       }
       
       // Start one step beyond the end so that the first subtraction inside the loop lands exactly
-      // on FMax (or FMin when FDiv is negative). CalcPlotArea starts from the other side of FMax,
-      // but it only measures widths, so the drawn label set must stay the same.
+      // on FMax (or FMin when FDiv is negative). CalcPlotArea measures the same levels.
       if (FDiv > 0.0f)
      {
         Level = FMax + FDiv;

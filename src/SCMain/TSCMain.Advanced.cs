@@ -170,10 +170,10 @@ namespace SCMain
 					// The scale must return to 1 before the text pass below. Otherwise layout
 					// sizes there would be doubled.
 					FFontScale = 2;
-					ABitmap.PixelFormat = TPixelFormat.pf24bit;
+					ABitmap.PixelFormat = TPixelFormat.pf32bit;
 					T.Width = r.Right * FFontScale;
 					T.Height = r.Bottom * FFontScale;
-					T.PixelFormat = TPixelFormat.pf24bit;
+					T.PixelFormat = TPixelFormat.pf32bit;
 					FCStatus = TCStatus.csCalcAll;
 					CalcChart(T.Canvas, Borland.Vcl.Types.Unit.Rect(0, 0, T.Width, T.Height), B);
 					RenderChart(T.Canvas, Borland.Vcl.Types.Unit.Rect(0, 0, T.Width, T.Height), B, false);
@@ -442,11 +442,13 @@ namespace SCMain
 				result = FLegend;
 				return result;
 			}
-			// The legend is replaced by reference, without hooking its OnChange or freeing the
-			// previous one.
+			// The previous legend is freed, and the new one's OnChange lays the chart out again.
 			set
 			{
+				FLegend.Free();
 				FLegend = value;
+				FLegend.set_OnChange(LegendChanged);
+				LegendChanged(this);
 			}
 		}
 		[System.ComponentModel.Browsable(false)]

@@ -976,7 +976,7 @@ namespace SCMain
 			{
 				T.Height = SH;
 				T.Width = IW;
-				T.PixelFormat = TPixelFormat.pf24bit;
+				T.PixelFormat = TPixelFormat.pf32bit;
 				// SX and SY are the destination-to-source size ratios measured between end pixels.
 				// For example, 639 px shrunk to 319 px gives a ratio of about 0.5, so each
 				// destination pixel covers about 2 source pixels.

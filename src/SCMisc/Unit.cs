@@ -331,23 +331,23 @@ namespace SCMisc
                         // Cross-multiplies so that Max2/Min2 equals Max1/Min1. For example, axis 1
                         // from -4 to 2 steps and Min2 of -2 give Max2 = 2 * -2 / -4 = 1.
                         Max2 = Max1 * Min2 / Min1;
-                        FMax2 = Max2 * FDiv2;
+                        FMax2 = Max2 * System.Math.Abs(FDiv2);
                     }
                     else
                     {
                         Min2 = Max2 * Min1 / Max1;
-                        FMin2 = Min2 * FDiv2;
+                        FMin2 = Min2 * System.Math.Abs(FDiv2);
                     }
                 }
                 else if (Ext2 < 0f)
                 {
                     Max1 = Max2 * Min1 / Min2;
-                    FMax1 = Max1 * FDiv1;
+                    FMax1 = Max1 * System.Math.Abs(FDiv1);
                 }
                 else
                 {
                     Min1 = Max1 * Min2 / Max2;
-                    FMin1 = Min1 * FDiv1;
+                    FMin1 = Min1 * System.Math.Abs(FDiv1);
                 }
             }
         }

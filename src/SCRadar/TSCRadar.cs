@@ -932,7 +932,12 @@ namespace SCRadar
 		public TYInitValue YInit
 		{
 			 get { return FYInit; }
-			set { FYInit = value; }
+			set
+			{
+				FYInit = value;
+				FYInit.OnChange += this.YInitValueChanged;
+				this.YInitValueChanged(this);
+			}
 		}
 		
 		[Browsable(true)]

@@ -190,6 +190,18 @@ public class ChartTests
 	}
 
 	[Fact]
+	public void BothAxesPutZeroAtTheSameHeightWhenTheirNegativeSidesDominate()
+	{
+		TSCChart c = New(false, 2, TChartKind.ckBar);
+		c.AddLineSeries(TYAxis.yaRight, C2, "R", TMarkerStyle.msSquare, 3, 1, TPenStyle.psSolid);
+		Fill(c, 1, -90, 1);
+		Fill(c, 2, -60, 15);
+		Render(c);
+		Assert.Equal(c.CalcYValue(TYAxis.yaRight, 2, 0), Y(c, 1, 0));
+		Assert.Equal(c.CalcYValue(TYAxis.yaRight, 2, 20), Y(c, 1, 30));
+	}
+
+	[Fact]
 	public void LogAxisSpacesPowersEvenly()
 	{
 		TSCChart c = New(false, 4, TChartKind.ckLine);
