@@ -13,7 +13,7 @@ namespace SCChart
 		/// <summary>
 		/// For each point the series values are summed in order and every series gets the screen Y
 		/// of its running total. In 3D or log mode values are taken as absolute, so they only
-		/// accumulate upwards.
+		/// accumulate upwards. On a log axis a total of zero lies on the bottom.
 		/// </summary>
 		private static void StackSeriesValues([In] ref AxisScaleInfo Info, [In] TSCChart Self, int ASeries1, int ASeries2)
 		{
@@ -31,7 +31,7 @@ namespace SCChart
 						Info.Delta = (float) Math.Abs(Info.Delta);
 					Sum = Sum + Info.Delta; 
 					if (Info.bLog)
-						Info.Delta = SCMain.Unit.Log(Sum, Info.dLog);
+						Info.Delta = Sum == 0 ? Info.Min : SCMain.Unit.Log(Sum, Info.dLog);
 					else
 						Info.Delta = Sum;
 					// Screen Y is the plot bottom minus the scaled distance above the axis
@@ -43,7 +43,7 @@ namespace SCChart
 		/// <summary>
 		/// Positive and negative values get separate running sums so that they stack away from zero
 		/// in opposite directions; with log scaling the values are taken as absolute first, so the
-		/// negative branch is never reached.
+		/// negative branch is never reached, and a sum of zero lies on the bottom.
 		/// </summary>
 		private static void StackPosNegValues([In] ref AxisScaleInfo Info, [In] TSCChart Self, int ASeries1, int ASeries2)
 		{
@@ -64,7 +64,7 @@ namespace SCChart
 					{
 						PosSum = PosSum + Info.Delta; 
 						if (Info.bLog)
-							Info.Delta = SCMain.Unit.Log(PosSum, Info.dLog);
+							Info.Delta = PosSum == 0 ? Info.Min : SCMain.Unit.Log(PosSum, Info.dLog);
 						else
 							Info.Delta = PosSum; 
 						Self.sdSetDraw(s, p, 1, (int) (Self.FRPlot.Bottom - (int) (Math.Round((double) ((Info.Delta - Info.Min) * Info.Scale)))));

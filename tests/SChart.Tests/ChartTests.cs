@@ -219,6 +219,10 @@ public class ChartTests
 		Render(c);
 		Assert.Equal(Y(c, 1, 1), Y(c, 1, 0));
 		Assert.InRange(Y(c, 1, 1) - Y(c, 1, 10), d - 1, d + 1);
+		// So does a stack that starts with a zero.
+		c[1] = TChartKind.ckSBar;
+		TBitmap b = Render(c);
+		Assert.Equal(C1, Px(b, c.CalcXPoint(1, 2), Y(c, 1, 20)));
 	}
 
 	[Fact]
