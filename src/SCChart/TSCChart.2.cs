@@ -80,11 +80,12 @@ namespace SCChart
 		/// <summary>
 		/// The line starts at the first visible point that is neither OValue nor NValue. An NValue
 		/// point breaks the line, marked by int.MaxValue, and the next real point starts a new
-		/// segment; OValue points are skipped without breaking it.
+		/// segment; OValue points are skipped without breaking it, so a 3D segment runs from the
+		/// last drawn point, lp. With no such point nothing is drawn.
 		/// </summary>
 		private static void DrawLineSeries([In] ref SeriesDrawInfo Info, [In] TSCChart Self)
 		{
-			int l = 0;
+			int l = 0, lp = 0;
 			float v = 0;
 			for (l = Self.FLeftVP; l <= Self.FRightVP; l ++)
 			{
@@ -95,6 +96,9 @@ namespace SCChart
 					break;
 				}
 			}
+			if (l > Self.FRightVP)
+				return;
+			lp = l;
 			if (Self.Chart3D)
 				Info.sColor = SCMain.Unit.GetShadowColor(Info.hColor);
 			else
@@ -115,6 +119,7 @@ namespace SCChart
 					{
 						Info.BarTop = Self.sdGetDraw(Info.SeriesTotal, p, 1) - Info.BarBottom;
 						Info.Canvas.MoveTo(Self.FXPos[p], Info.BarTop);
+						lp = p;
 					}
 					else
 					{
@@ -122,13 +127,13 @@ namespace SCChart
 						if (Self.Chart3D)
 							if (Info.lKind  == TChartKind.ckStair)
 							{
-								SCMisc.Unit.Line3D(Info.Canvas, Self.FXPos[p-1], Info.BarTop, 
+								SCMisc.Unit.Line3D(Info.Canvas, Self.FXPos[lp], Info.BarTop, 
 								    Self.FXPos[p], Info.BarTop, Self.FBDepth, Info.hColor, Info.sColor, false);
 								SCMisc.Unit.Line3D(Info.Canvas, Self.FXPos[p], Info.BarTop, 
 								    Self.FXPos[p], Info.Y2, Self.FBDepth, Info.hColor, Info.sColor, false);
 							}
 							else
-								SCMisc.Unit.Line3D(Info.Canvas, Self.FXPos[p-1], Info.BarTop, 
+								SCMisc.Unit.Line3D(Info.Canvas, Self.FXPos[lp], Info.BarTop, 
 								    Self.FXPos[p], Info.Y2, Self.FBDepth, Info.hColor, Info.sColor, false);
 						else
 							if (Info.lKind == TChartKind.ckStair)
@@ -139,6 +144,7 @@ namespace SCChart
 						else
 							Info.Canvas.LineTo(Self.FXPos[p], Info.Y2);
 						Info.BarTop = Info.Y2;
+						lp = p;
 					}
 				}
 			}

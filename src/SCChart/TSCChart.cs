@@ -1180,7 +1180,7 @@ namespace SCChart
 		{
 			int result = 0;
 			CalcXPos(GetRow(ASeries));
-			if (InPointRange(APoint))
+			if (InPointRange(APoint) && APoint >= FLeftVP && APoint <= FRightVP)
 				result = FXPos[APoint];
 			CalcXPos(1);
 			return result;

@@ -78,6 +78,14 @@ public class ChartTests
 		for (int p = 1; p <= 4; p++)
 			Assert.Equal(C1, Px(b, c.CalcXPoint(1, p), Y(c, 1, v[p - 1])));
 		Assert.Equal(C2, Px(b, (c.CalcXPoint(2, 2) + c.CalcXPoint(2, 3)) / 2, Y(c, 2, 5)));
+		// A series with every point missing draws nothing; in 3D a line runs on over an OValue.
+		float n = SCChart.Unit.NValue;
+		Fill(c, 1, n, n, n, n);
+		Assert.NotEqual(C1, Px(Render(c), c.CalcXPoint(1, 2), Y(c, 1, 30)));
+		Fill(c, 1, 10, 30, SCChart.Unit.OValue, 40);
+		c.Chart3D = true;
+		b = Render(c);
+		Assert.Equal(C1, Px(b, (c.CalcXPoint(1, 2) + c.CalcXPoint(1, 4)) / 2, Y(c, 1, 35) - 2));
 	}
 
 	[Fact]
@@ -278,12 +286,15 @@ public class ChartTests
 		TSCChart c = New(false, 12, TChartKind.ckBar);
 		for (int p = 1; p <= 12; p++)
 			c.set_DataValues(1, p, p * 10);
+		Render(c);
 		c.NVisiblePoint = 4;
 		c.LeftVisiblePoint = 3;
 		TBitmap b = Render(c);
 		Assert.Equal(3, c.LeftVisiblePoint);
 		int x3 = c.CalcXPoint(1, 3), x6 = c.CalcXPoint(1, 6);
 		Assert.True(x3 < x6 && x3 > 0 && x6 < b.Width);
+		// A point scrolled out of the window has no pixel.
+		Assert.Equal(0, c.CalcXPoint(1, 2));
 		Assert.Equal(C1, Px(b, x6, Y(c, 1, 55)));
 		Assert.NotEqual(C1, Px(b, x6, Y(c, 1, 65)));
 	}
