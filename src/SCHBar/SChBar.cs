@@ -1518,8 +1518,10 @@ public partial class TSCHBar: TSCMain
     Positive = new Boolean[LastSeries + 1];
     if (Mode == TCMode.cmDraw)
       ACanvas.Pen.Color = ForeColor;
-    for (int Point = FirstPoint; Point <= LastPoint; Point++)
+    for (int PIndex = FirstPoint; PIndex <= LastPoint; PIndex++)
     {
+      // the mask is tested from the top band down, the reverse of the drawing order, as in DrawHBar
+      int Point = (Mode == TCMode.cmCalcSArea) ? LastPoint + FirstPoint - PIndex : PIndex;
       if (F1PointHBar)
         y2 = GetYPos(FirstSeries, Row);
       else

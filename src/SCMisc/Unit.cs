@@ -240,17 +240,17 @@ namespace SCMisc
                         Count += 1;
                     }
                 }
-                // With too many gridlines, each end is pushed out to an even value and the count
-                // is halved, so every other line is kept.
+                // With too many gridlines, each end is pushed out to an even number of steps and
+                // the count is halved, so every other line is kept.
                 if (Count > 9)
                 {
                     // Checked conversion throws if Max rounds outside the long range.
-                    if (checked((long)System.Math.Round((double)Max)) % 2L == 1L)
+                    if (checked((long)System.Math.Round((double)Max / Step)) % 2L == 1L)
                     {
                         Max = Max + Step;
                         Count += 1;
                     }
-                    if (checked((long)System.Math.Round((double)Min)) % 2L == -1L)
+                    if (checked((long)System.Math.Round((double)Min / Step)) % 2L == -1L)
                     {
                         Min = Min - Step;
                         Count += 1;
@@ -315,7 +315,8 @@ namespace SCMisc
             else
             {
                 // Otherwise the end of each axis with the larger magnitude is taken as its extent.
-                // The axis with the larger extent keeps its shape.
+                // The axis with the larger extent keeps its shape, and the other moves whichever
+                // end widens it, so that none of its data falls off.
                 if (System.Math.Abs(Min1) > Max1)
                     Ext1 = Min1;
                 else
@@ -326,7 +327,7 @@ namespace SCMisc
                     Ext2 = Max2;
                 if (System.Math.Abs(Ext1) > System.Math.Abs(Ext2))
                 {
-                    if (Ext1 < 0f)
+                    if (Max1 * Min2 / Min1 > Max2)
                     {
                         // Cross-multiplies so that Max2/Min2 equals Max1/Min1. For example, axis 1
                         // from -4 to 2 steps and Min2 of -2 give Max2 = 2 * -2 / -4 = 1.
@@ -339,7 +340,7 @@ namespace SCMisc
                         FMin2 = Min2 * System.Math.Abs(FDiv2);
                     }
                 }
-                else if (Ext2 < 0f)
+                else if (Max2 * Min1 / Min2 > Max1)
                 {
                     Max1 = Max2 * Min1 / Min2;
                     FMax1 = Max1 * System.Math.Abs(FDiv1);

@@ -207,6 +207,11 @@ public class ChartTests
 		Render(c);
 		Assert.Equal(c.CalcYValue(TYAxis.yaRight, 2, 0), Y(c, 1, 0));
 		Assert.Equal(c.CalcYValue(TYAxis.yaRight, 2, 20), Y(c, 1, 30));
+		// The adjusted axis is widened, never cut: -29 stays above the bottom, where -40 lies.
+		Fill(c, 1, -35, 60);
+		Fill(c, 2, -29, 40);
+		Render(c);
+		Assert.True(c.CalcYValue(TYAxis.yaRight, 2, -29) < Y(c, 1, -40));
 	}
 
 	[Fact]
@@ -257,6 +262,10 @@ public class ChartTests
 		TBitmap b = Render(c);
 		Assert.True(Has(b, TColor.clFuchsia));
 		Assert.Equal(TColor.clYellow, Px(b, c.CalcXPoint(1, 1) + 5, Y(c, 1, 45)));
+		// Halving many gridlines keeps zero among them: -101 to 100 gets lines 40 apart.
+		Fill(c, 1, -101, 20, 100);
+		b = Render(c);
+		Assert.Equal(TColor.clFuchsia, Px(b, c.CalcXPoint(1, 1) + 5, Y(c, 1, 40)));
 		c.YLeftAxis = SCMisc.TAxisOptions.aoVisible | SCMisc.TAxisOptions.aoLine;
 		c.Options = TCOptions.coHideWall;
 		b = Render(c);

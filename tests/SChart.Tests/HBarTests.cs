@@ -250,6 +250,12 @@ namespace SChart.Tests
 			c.Perform(0x201, 1, Lp(b[(3, 4)]));
 			c.Perform(0x202, 0, Lp(b[(2, 4)]));
 			Assert.Equal(new[] { (3, 4, 0) }, clicks);
+			// in 3D a band's front face is found before the top face of the band below it
+			c.Percent3D = 50;
+			b = Bars(c);
+			var a = new TSArea();
+			c.PtInChart((b[(1, 3)].Left + b[(1, 3)].Right) / 2, b[(1, 3)].Bottom - 2, ref a);
+			Assert.Equal((1, 3), (a.Series, a.Point));
 		}
 
 		[Fact]
