@@ -170,7 +170,8 @@ String g;
 	g = "";
 	for(b.Column = 1;b.Column <= b.Row;b.Column++) 
 	{
-	  if (s[b.Column - 1]=='<') 
+	  // A '<' that ends the text opens no tag and is printed.
+	  if (s[b.Column - 1]=='<' && b.Column < b.Row) 
 	  {
 	    if (g != "")
 	    {

@@ -69,13 +69,15 @@ namespace SCMain
 			}
 		}
 		/// <summary>
-		/// Only the series data objects are swapped. No update is requested, so the display changes
-		/// only at the next repaint.
+		/// Only the series data objects are swapped, and the chart is laid out again.
 		/// </summary>
 		public virtual void SwapSeries(int Series1, int Series2)
 		{
 			if (InSeriesRange(Series1) && InSeriesRange(Series2))
+			{
 				FSeries.Exchange(Series1 - 1, Series2 - 1);
+				CUpdate(TCStatus.csCalcAll);
+			}
 		}
 		/// <summary>
 		/// Shifts values and point labels left by APoint. The last APoint labels keep their old
@@ -90,7 +92,7 @@ namespace SCMain
 				{
 					FPLabel.set_Strings(I, FPLabel.get_Strings(I + APoint));
 				}
-				CUpdate(TCStatus.csCalcData);
+				CUpdate(TCStatus.csCalcAll);
 			}
 		}
 		/// <summary>
@@ -108,7 +110,7 @@ namespace SCMain
 				{
 					FPLabel.set_Strings(I + APoint, FPLabel.get_Strings(I));
 				}
-				CUpdate(TCStatus.csCalcData);
+				CUpdate(TCStatus.csCalcAll);
 			}
 		}
 		/// <summary>
@@ -147,6 +149,7 @@ namespace SCMain
 		/// </summary>
 		public void CopyToBitmap(TBitmap ABitmap, [DefaultParameterValue(TAntiAlias.aaNone)] TAntiAlias AntiAlias, [DefaultParameterValue(0)] int AWidth, [DefaultParameterValue(0)] int AHeight, [DefaultParameterValue(-1)] int ABorder)
 		{
+			TCStatus OldStatus = FCStatus;
 			if (AWidth == 0)
 				ABitmap.Width = ClientWidth;
 			else
@@ -200,6 +203,9 @@ namespace SCMain
 				FCStatus = TCStatus.csCalcAll;
 				CalcChart(FBitmap.Canvas, ClientRect, FBorderWidth);
 			}
+			// Only ABitmap was drawn, so what the screen still awaited stays pending.
+			if (ABitmap != FBitmap)
+				FCStatus = OldStatus;
 		}
 		/// <summary>
 		/// Draws both passes straight into a metafile canvas at the requested size, without
@@ -207,6 +213,7 @@ namespace SCMain
 		/// </summary>
 		public void CopyToMetafile(ref TMetafile AMetafile, [DefaultParameterValue(0)] int AWidth, [DefaultParameterValue(0)] int AHeight, [DefaultParameterValue(-1)] int ABorder)
 		{
+			TCStatus OldStatus = FCStatus;
 			int B;
 			TMetafileCanvas M;
 			TRect r = default(TRect);
@@ -242,10 +249,12 @@ namespace SCMain
 				FCStatus = TCStatus.csCalcAll;
 				CalcChart(FBitmap.Canvas, ClientRect, FBorderWidth);
 			}
+			// What the screen still awaited stays pending.
+			FCStatus = OldStatus;
 		}
 		/// <summary>
 		/// Clears values, series labels, point labels, or all of them. Array sizes and counts are
-		/// kept. No repaint is requested.
+		/// kept, and the chart is laid out again.
 		/// </summary>
 		public virtual void ClearData(TClear Flag)
 		{
@@ -275,6 +284,7 @@ namespace SCMain
 				for (I = 0; I <= FPLabel.Count - 1; I++)
 					FPLabel.set_Strings(I, "");
 			}
+			CUpdate(TCStatus.csCalcAll);
 		}
 		public void DeleteSeries(int ASeries)
 		{

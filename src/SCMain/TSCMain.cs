@@ -898,6 +898,9 @@ namespace SCMain
 				}
 			}
 			Canvas.Draw(0, 0, FBitmap);
+			// The blit wipes the hover focus, so it is drawn again for MouseMove to take away.
+			if (ShowHint)
+				DrawFocus(Canvas, ref FSArea, true);
 			if (FOnAfterDraw != null)
 				FOnAfterDraw(this);
 		}
@@ -1280,7 +1283,9 @@ namespace SCMain
 				{
 					if (FOnClickOnChart != null)
 						FOnClickOnChart(this, Shift, TmpSArea.Series, TmpSArea.Point, TmpSArea.Legend);
-					DrawFocus(Canvas, ref FSArea, false);
+					// Only hovering draws a focus, so without hints there is none to take away.
+					if (ShowHint)
+						DrawFocus(Canvas, ref FSArea, false);
 					Unit.ClearSArea(ref FSArea);
 				}
 			}

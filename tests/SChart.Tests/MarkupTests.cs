@@ -58,6 +58,8 @@ namespace SChart.Tests
 			// Tags leave the canvas font as it was.
 			Assert.Equal(8, c.Font.Size);
 			Assert.Equal(plain.Right, Measure(c, "Wg").Right);
+			// A '<' at the end opens no tag.
+			Assert.Equal(c.TextWidth("Wg <"), Measure(c, "Wg <").Right);
 		}
 
 		[Theory]

@@ -147,6 +147,9 @@ namespace SChart.Tests
 			Hover(pie, Spot(pie, 3, 1));
 			var on3 = Snap(pie);
 			Assert.True(Diff(clean, on3) > 20);
+			// a repaint keeps the focus, so moving on takes it away
+			pie.Repaint();
+			Assert.Equal(0, Diff(on3, Snap(pie)));
 			Move(pie, Spot(pie, 0, 0, 1));
 			var onLegend = Snap(pie);
 			Assert.True(Diff(clean, onLegend) > 20);
@@ -199,9 +202,11 @@ namespace SChart.Tests
 			string click = null;
 			r.OnClickOnChart += (s, sh, a, p, l) => click = $"{a}/{p}/{l}";
 			var p2 = Spot(r, 2, 4);
+			var clean = Snap(r);
 			Down(r, p2);
 			Up(r, p2);
 			Assert.Equal("2/4/0", click);
+			Assert.Equal(0, Diff(clean, Snap(r)));
 		}
 
 		[Fact]
@@ -279,6 +284,17 @@ namespace SChart.Tests
 			copy = new TBitmap();
 			r.CopyToBitmap(copy, aa, 0, 0, -1);
 			Assert.Equal(0, Diff(copy, Snap(r)));
+			// edits in place, and a change exported before it is painted, show at the next paint
+			foreach (Action edit in new Action[] { () => r.SwapSeries(1, 2), () => { r.set_DataValues(2, 5, 40); r.Repaint(); r.SHRPoint(1); },
+				() => r.ClearData(TClear.clDataValue),
+				() => { r.set_DataValues(1, 2, 30); r.CopyToBitmap(new TBitmap(), aa, 0, 0, -1); } })
+			{
+				edit();
+				r.Repaint();
+				copy = new TBitmap();
+				r.CopyToBitmap(copy, aa, 0, 0, -1);
+				Assert.Equal(0, Diff(copy, Snap(r)));
+			}
 		}
 
 		[Fact]
