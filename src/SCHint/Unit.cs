@@ -304,52 +304,52 @@ TFont ScreenFont;
 	ScreenFont.Assign(b.Canvas.Font);
 	try
 	{
-		if (Draw) 
-		{
-		  RenderHtmlText(ref R, ref b, b.Canvas, s, false);
-		  // The measuring pass leaves tag styles on the canvas font, so the font is reset before
-		  // drawing to start both passes from the same state.
-		  b.Canvas.Font.Assign(ScreenFont);
-		  // Text alignment 24 puts the reference point on the baseline, which is why text is drawn at
-		  // Y minus the line's descent. The previous alignment is saved in i and restored after
-		  // drawing.
-		  i = (int)Windows.Unit.SetTextAlign(b.Canvas.Handle, 24);
-		  RenderHtmlText(ref R, ref b, b.Canvas, s, true);
-		  Windows.Unit.SetTextAlign(b.Canvas.Handle, (uint)i);
-		}
-		else 
-		{
-		  RenderHtmlText(ref R, ref b, b.Canvas, s, false);
-		  b.Row = 0;
-		  i = 0;
-		  for(b.Column = 0;b.Column <= b.LList.Count - 1;b.Column++) 
-		  {
-		    b.HTLine = (THTLine) b.LList[b.Column];
-		    if (b.Row<b.HTLine.Width) b.Row = b.HTLine.Width;
-		    i = i+b.HTLine.Height;
-		  }
-		  R.Right = R.Left+b.Row;
-		  R.Bottom = R.Top+i;
-		}
+	  if (Draw) 
+	  {
+	    RenderHtmlText(ref R, ref b, b.Canvas, s, false);
+	    // The measuring pass leaves tag styles on the canvas font, so the font is reset before
+	    // drawing to start both passes from the same state.
+	    b.Canvas.Font.Assign(ScreenFont);
+	    // Text alignment 24 puts the reference point on the baseline, which is why text is drawn at
+	    // Y minus the line's descent. The previous alignment is saved in i and restored after
+	    // drawing.
+	    i = (int)Windows.Unit.SetTextAlign(b.Canvas.Handle, 24);
+	    RenderHtmlText(ref R, ref b, b.Canvas, s, true);
+	    Windows.Unit.SetTextAlign(b.Canvas.Handle, (uint)i);
+	  }
+	  else 
+	  {
+	    RenderHtmlText(ref R, ref b, b.Canvas, s, false);
+	    b.Row = 0;
+	    i = 0;
+	    for(b.Column = 0;b.Column <= b.LList.Count - 1;b.Column++) 
+	    {
+	      b.HTLine = (THTLine) b.LList[b.Column];
+	      if (b.Row<b.HTLine.Width) b.Row = b.HTLine.Width;
+	      i = i+b.HTLine.Height;
+	    }
+	    R.Right = R.Left+b.Row;
+	    R.Bottom = R.Top+i;
+	  }
 	}
 	finally
 	{
-		// The canvas font is restored after either pass, and after a tag that raises an exception,
-		// so tags never leave a changed font behind.
-		b.Canvas.Font.Assign(ScreenFont);
-		ScreenFont.Free();
-		for(b.Column = 0;b.Column <= b.LList.Count - 1;b.Column++) 
-		{
-		  b.HTLine = (THTLine) b.LList[b.Column];
-		  b.HTLine.Free();
-		}
-		b.LList.Free();
-		for(b.Column = 0;b.Column <= b.FList.Count - 1;b.Column++) 
-		{
-		  b.HTFont = (THTFont) b.FList[b.Column];
-		  b.HTFont.Free();
-		}
-		b.FList.Free();
+	  // The canvas font is restored after either pass, and after a tag that raises an exception,
+	  // so tags never leave a changed font behind.
+	  b.Canvas.Font.Assign(ScreenFont);
+	  ScreenFont.Free();
+	  for(b.Column = 0;b.Column <= b.LList.Count - 1;b.Column++) 
+	  {
+	    b.HTLine = (THTLine) b.LList[b.Column];
+	    b.HTLine.Free();
+	  }
+	  b.LList.Free();
+	  for(b.Column = 0;b.Column <= b.FList.Count - 1;b.Column++) 
+	  {
+	    b.HTFont = (THTFont) b.FList[b.Column];
+	    b.HTFont.Free();
+	  }
+	  b.FList.Free();
 	}
 }
 	}
